@@ -190,9 +190,11 @@ namespace Exports
 						DialogResult result =   MessageBox.Show ("Do you want to quit?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
 						if(result==DialogResult.Yes)
 						{
-							Close();
+							// Closing is posted to run after Load: Mono tears the window down under
+							// a Load that closes it, and then throws.
+							BeginInvoke(new MethodInvoker(Close));
 							frmDataPath.Dispose();
-							Application.Exit();
+							BeginInvoke(new MethodInvoker(Application.Exit));
 							openFile="Exit";
 						}
 						else

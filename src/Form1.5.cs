@@ -124,7 +124,7 @@ lblCountry.Text = "Exports to " +
                 // selects that entry in comboCTYDIST and takes its row instead.
                 if (ppCountry!="") {
                     fDisplaycomboCTYDIST();
-                    comboCTYDIST.SelectedIndex=comboCTYDIST.FindString(ppCountry,0);
+                    comboCTYDIST.SelectedIndex=comboCTYDIST.FindString(ppCountry);
                     // Each comboCTYDIST item holds the country name in its first 30 characters and
                     // the district name after that, so the text is split at a fixed column 30.
                     string l_cty=comboCTYDIST.Items[comboCTYDIST.SelectedIndex].ToString().Substring(0,30).Trim();
@@ -344,6 +344,10 @@ lblSelectedFile.Text="Detail File      ";
                           col.DefaultCellStyle=cellstyle;
             }
 
+            // Mono leaves the grid without a current row once dTable is cleared and refilled, where
+            // .NET stands it on the first row that the pages and totals read.
+            if (dataGridView1.CurrentRow == null && dataGridView1.Rows.Count > 0)
+                dataGridView1.CurrentCell = dataGridView1.Rows[0].Cells[0];
             int l=-1;
             int i;
             // With no rows, the display order is left as it is.

@@ -655,9 +655,10 @@ namespace Exports
                 concat = dataGridView1.Rows[i].Cells["CTY_NAME"].Value.ToString().Trim() + blank;
                 concat = concat.Substring(0, 30);
                 concat = concat + dataGridView1.Rows[i].Cells["DIST_NAME"].Value.ToString().Trim();
-                // FindString is a prefix match from index 0, so it skips entries that have already
-                // been added. It also skips any entry that an existing entry starts with.
-                if (comboCTYDIST.FindString(concat, 0) == -1)
+                // FindString is a prefix match over the whole list, so it skips entries that have
+                // already been added. It also skips any entry that an existing entry starts with.
+                // (Mono's FindString(s, 0) never returns on a list of one entry.)
+                if (comboCTYDIST.FindString(concat) == -1)
                     comboCTYDIST.Items.Add(concat.ToString());
             }
             comboCTYDIST.Visible = true;

@@ -823,7 +823,7 @@ namespace Exports
 					fDataGridViewDoubleClick(mSelArea);
 
 					fDisplaycomboCTYDIST();
-					comboCTYDIST.SelectedIndex=comboCTYDIST.FindString(mSelArea,0);
+					comboCTYDIST.SelectedIndex=comboCTYDIST.FindString(mSelArea);
 					comboCTYDIST.Visible=true;
 					comboCTYDIST.Enabled=true;
 			

@@ -67,6 +67,7 @@ namespace Exports.Tests
                 }
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
             if (!thread.Join(TimeSpan.FromMinutes(2))) throw new TimeoutException("the program did not answer");
             if (error != null) throw new Exception(error.Message, error);

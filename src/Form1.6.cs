@@ -84,6 +84,8 @@ namespace Exports
                 tQty1Yr = 0;
                 tQty2Yr = 0;
                 tXvalYr = 0;
+                mval = 0;
+                ytot = 0;
 
                 sZWODA = "CTY_CODE = '" + comboArea.Items[i].ToString().Trim() + "'";
                 DataRow[] tRow = dTable.Select(sZWODA);
@@ -131,10 +133,8 @@ namespace Exports
                         tQty1 += Convert.ToInt64(tRow[j]["QTY1_MO"]);
                         tQty2 += Convert.ToInt64(tRow[j]["QTY2_MO"]);
                         tXval += Convert.ToInt64(tRow[j]["ALL_VAL_MO"]);
-                        // mval and ytot are declared outside the area loop and are never reset, so
-                        // they add up across every area processed so far. For example, if area A's
-                        // rows sum to 5 and area B's to 3, mval is 8 after B. That running figure
-                        // goes into each area's Total row and into TamtCifval.
+                        // mval and ytot are the area's C.I.F. sums, reset with the other per-area
+                        // sums. They go into the area's Total row and into TamtCifval.
                         mval += Convert.ToInt64(tRow[j]["ALL_VAL_MO"]);
 
                         tCardsYr += Convert.ToInt64(tRow[j]["CARDS_YR"]);
@@ -164,8 +164,7 @@ namespace Exports
                     TamtXval += tXval;
                     TamtXvalYr += tXvalYr;
 
-                    // mval and ytot are cumulative (see above), so each area adds the whole
-                    // running sum to these totals, not just its own share.
+                    // Each area adds its own C.I.F. sums to these totals.
                     TamtCifval += mval;
                     TamtCifvalYr += ytot;
 

@@ -108,11 +108,6 @@ namespace Exports.Tests
             return (T)typeof(Form1).GetField(field, Any).GetValue(Form);
         }
 
-        public object Call(string method, params object[] args)
-        {
-            return typeof(Form1).GetMethod(method, Any).Invoke(Form, args);
-        }
-
         /// <summary>The next modal dialog gets this answer.</summary>
         public void Then(Action<Form> answer)
         {
@@ -137,7 +132,7 @@ namespace Exports.Tests
             });
         }
 
-        /// <summary>Sets a control of a dialog (or of the form) by its field name.</summary>
+        /// <summary>A control of a dialog, by its field name.</summary>
         public static T Control<T>(Form form, string field)
         {
             return (T)form.GetType().GetField(field, Any).GetValue(form);

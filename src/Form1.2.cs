@@ -68,10 +68,10 @@ namespace Exports
             CNF2 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(lTemp[0]["CNT_WGT_YR"]));
             // The cells carry header attributes that point at the ids of the row and column
             // headings, so every row here has three cells to match the three columns.
-            sw.WriteLine("<tr><td id='I3'>F.A.S.</td><td header='M I3' align='right'>" + VF1 + "</td><td header='Y DM I3' align='right'>" + VF2 + "</td></tr>");
+            sw.WriteLine("<tr><td id='I3'>F.A.S.</td><td header='M I3' align='right'>" + VF1 + "</td><td header='Y I3' align='right'>" + VF2 + "</td></tr>");
             sw.WriteLine("<tr><th id='V'>Shipment by vessel</th><td></td><td></td></tr>");
             sw.WriteLine("<tr><td id='I4'>F.A.S. Exports Value</td><td header='M V I4' align='right'>" + VF3 + "</td></td><td header='Y V I4' align='right'>" + VF4 + "</td></tr>");
-            sw.WriteLine("<tr><td id='I5'>Shipping Weight</td><td header='M V I5' align='right'>" + AF1 + "</td><td header='Y DY V I4' align='right'>" + AF2 + "</td></tr>");
+            sw.WriteLine("<tr><td id='I5'>Shipping Weight</td><td header='M V I5' align='right'>" + AF1 + "</td><td header='Y V I5' align='right'>" + AF2 + "</td></tr>");
             sw.WriteLine("<tr><th id='A'>Shipment by air</th><td></td><td></td></tr>");
             sw.WriteLine("<tr><td id='I6'>F.A.S. Exports Value</td><td header='M I6' align='right'>" + AF5 + "</td><td header='Y A I6' align='right'>" + AF6 + "</td></tr>");
             sw.WriteLine("<tr><td id='I7'>Shipping Weight</td><td header='M A I7' align='right'>" + AF7 + "</td><td header='Y A I7' align='right'>" + AF8 + "</td></tr>");
@@ -338,10 +338,10 @@ namespace Exports
             // position, not by the order of their names.
             sw.WriteLine("<tr><td id='I1'>Exports by 1st Unit of Quantity</td><td header='M DM I1' align='right'>" + VF1 + "</td><td header='M FM I1' align='right'>" + VF11 + "</td><td header='Y DY I1' align='right'>" + VF2 + "</td><td header='Y FY I1' align='right'>" + VF12 + "</td></tr>");
             sw.WriteLine("<tr><td id='I2'>Exports by 2st Unit of Quantity</td><td header='M DM I2' align='right'>" + VF3 + "</td><td header='M FM I2' align='right'>" + VF13 + "</td><td header='Y DY I2' align='right'>" + VF4 + "</td><td header='Y FY I2' align='right'>" + VF14 + "</td></tr>");
-            sw.WriteLine("<tr><td id='I3'>F.A.S.</td><td header='M DM I3' align='right'>" + VF5 + "</td><td header='M FM I3' align='right'>" + VFC09 + "</td><td header='Y DM I3' align='right'>" + VF6 + "</td><td header='Y FY I3' align='right'>" + VFC10 + "</td></tr>");
+            sw.WriteLine("<tr><td id='I3'>F.A.S.</td><td header='M DM I3' align='right'>" + VF5 + "</td><td header='M FM I3' align='right'>" + VFC09 + "</td><td header='Y DY I3' align='right'>" + VF6 + "</td><td header='Y FY I3' align='right'>" + VFC10 + "</td></tr>");
             sw.WriteLine("<tr><th id='V'>Shipment by vessel</th><td></td><td></td><td></td><td></td></tr>");
             sw.WriteLine("<tr><td id='I4'>F.A.S. Exports Value</td><td header='M DM V I4' align='right'>" + VF7 + "</td><td header='M FM V I4' align='right'>" + CVF01 + "</td><td header='Y DY V I4' align='right'>" + VF8 + "</td><td header='Y FY V I4' align='right'>" + CVF02 + "</td></tr>");
-            sw.WriteLine("<tr><td id='I5'>Shipping Weight</td><td header='M DM V I5' align='right'>" + VF9 + "</td><td header='M FM V I5' align='right'>" + CVF03 + "</td><td header='Y DY V I4' align='right'>" + VF10 + "</td><td header='Y FY V I5' align='right'>" + CVF04 + "</td></tr>");
+            sw.WriteLine("<tr><td id='I5'>Shipping Weight</td><td header='M DM V I5' align='right'>" + VF9 + "</td><td header='M FM V I5' align='right'>" + CVF03 + "</td><td header='Y DY V I5' align='right'>" + VF10 + "</td><td header='Y FY V I5' align='right'>" + CVF04 + "</td></tr>");
             sw.WriteLine("<tr><th id='A'>Shipment by air</th><td></td><td></td><td></td><td></td></tr>");
             sw.WriteLine("<tr><td id='I6'>F.A.S. Exports Value</td><td header='M DM A I6' align='right'>" + VFC01 + "</td><td header='M FM A I6' align='right'>" + CVF05 + "</td><td header='Y DY A I6' align='right'>" + VFC02 + "</td><td header='Y FY A I6' align='right'>" + CVF06 + "</td></tr>");
             sw.WriteLine("<tr><td id='I7'>Shipping Weight</td><td header='M DM A I7' align='right'>" + VFC03 + "</td><td header='M FM A I7' align='right'>" + VFC11 + "</td><td header='Y DY A I7' align='right'>" + VFC04 + "</td><td header='Y FY A I7' align='right'>" + VFC12 + "</td></tr>");

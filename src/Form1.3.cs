@@ -161,6 +161,7 @@ namespace Exports
                         dTable.Rows.Add(dr);
 
                     }
+                    fsDetl.Close();
                     if (dTable.Rows.Count > 0)                    
                     {
                         dataGridView1.DataSource = dTable;
@@ -184,9 +185,11 @@ namespace Exports
                 }
       
             }
-            catch
+            catch (Exception ex)
             {
                 label1.Text = "";
+                MessageBox.Show("Detail records could not be loaded." + Environment.NewLine + Environment.NewLine +
+                    "Exception: " + ex.Message);
             }
 
             finally
@@ -195,6 +198,7 @@ namespace Exports
                 {
                     myStreamReader.Close();
                 }
+                cb.closeAll();
             }
 
             HideStatusIndicators();
@@ -322,6 +326,7 @@ namespace Exports
                         dTable.Rows.Add(dr);
 
                     }
+                    fsDetl.Close();
 
                     if (dTable.Rows.Count > 0)                    
                     {
@@ -346,9 +351,11 @@ namespace Exports
 
 
             }
-            catch
+            catch (Exception ex)
             {
                 label1.Text = "";
+                MessageBox.Show("Detail records could not be loaded." + Environment.NewLine + Environment.NewLine +
+                    "Exception: " + ex.Message);
             }
 
             finally
@@ -358,6 +365,7 @@ namespace Exports
                     HideStatusIndicators();
                     myStreamReader.Close();
                 }
+                cb.closeAll();
             }
 
             HideStatusIndicators();
@@ -516,12 +524,15 @@ namespace Exports
                         skipdone = true;
 
                 }
+                fs2.Close();
                 #endregion
 
             }
-            catch
+            catch (Exception ex)
             {
                 label1.Text = "";
+                MessageBox.Show("Detail records could not be loaded." + Environment.NewLine + Environment.NewLine +
+                    "Exception: " + ex.Message);
             }
 
             finally
@@ -695,17 +706,17 @@ namespace Exports
                         // which each data row writes the lookup values.
                         if (detl_struct[i, 0] == "COMMODITY")
                         {
-                            myStreamWriter.Write("\"" + "COMM_DESC" + "\"" + ",'");
-                            myStreamWriter.Write("\"" + "UNIT_QY1" + "\"" + ",'");
-                            myStreamWriter.Write("\"" + "UNIT_QY2" + "\"" + ",'");
+                            myStreamWriter.Write("\"" + "COMM_DESC" + "\"" + ",");
+                            myStreamWriter.Write("\"" + "UNIT_QY1" + "\"" + ",");
+                            myStreamWriter.Write("\"" + "UNIT_QY2" + "\"" + ",");
                         }
                         if (detl_struct[i, 0] == "CTY_CODE")
                         {
-                            myStreamWriter.Write("\"" + "CTY_NAME" + "\"" + ",'");
+                            myStreamWriter.Write("\"" + "CTY_NAME" + "\"" + ",");
                         }
                         if (detl_struct[i, 0] == "DISTRICT")
                         {
-                            myStreamWriter.Write("\"" + "DIST_NAME" + "\"" + ",'");
+                            myStreamWriter.Write("\"" + "DIST_NAME" + "\"" + ",");
                         }
                     }
 
@@ -723,17 +734,17 @@ namespace Exports
                         myStreamWriter.Write(detl_struct[i, 0].ToString() + "(" + xc + ")" + ",");
                         if (detl_struct[i, 0] == "COMMODITY")
                         {
-                            myStreamWriter.Write("COMM_DESC(50)" + "\"" + ",'");
-                            myStreamWriter.Write("UNIT_QY1(3)" + ",'");
-                            myStreamWriter.Write("UNIT_QY2(3)" + ",'");
+                            myStreamWriter.Write("COMM_DESC(50)" + ",");
+                            myStreamWriter.Write("UNIT_QY1(3)" + ",");
+                            myStreamWriter.Write("UNIT_QY2(3)" + ",");
                         }
                         if (detl_struct[i, 0] == "CTY_CODE")
                         {
-                            myStreamWriter.Write("CTY_NAME(30)" + ",'");
+                            myStreamWriter.Write("CTY_NAME(30)" + ",");
                         }
                         if (detl_struct[i, 0] == "DISTRICT")
                         {
-                            myStreamWriter.Write("DIST_NAME(30)" + ",'");
+                            myStreamWriter.Write("DIST_NAME(30)" + ",");
                         }
                     }
 
@@ -876,6 +887,7 @@ namespace Exports
                     if (hh == 0) skipdone = true;
 
                 }
+                fs.Close();
                 data.close();
                 cb.closeAll();
 
@@ -884,6 +896,9 @@ namespace Exports
             catch
             {
                 label1.Text = "";
+                // The caller reports the failure, so a cut-off file is not taken as complete.
+                HideStatusIndicators();
+                throw;
             }
 
             finally
@@ -928,6 +943,7 @@ namespace Exports
 
             if (OptPrt == "Disp")  
             {
+                prtFont.Dispose();
                 prtFont = new Font("Courier New", 8);
             }
             RectangleF prtRect = new RectangleF(x, y, intWidth, intHeight);
@@ -941,10 +957,12 @@ namespace Exports
             e.Graphics.DrawString(txtDocument.Text.Substring(intCurrentChar), prtFont, Brushes.Black, prtRect, stringFormat);
 
             intCurrentChar += intCharactersOnPage;
+            prtFont.Dispose();
+            stringFormat.Dispose();
 
             // When the text is used up, intCurrentChar is reset to 0 so a later print starts from
             // the beginning.
-            if (intCurrentChar < (txtDocument.Text.Length - 1))
+            if (intCurrentChar < txtDocument.Text.Length)
             {
                 e.HasMorePages = true;
             }
@@ -960,8 +978,8 @@ namespace Exports
         #region Procedures
         private void ShowStatusIndicators(string strMsg)
         {
-            // A new status window is created on each call. HideStatusIndicators hides only the
-            // most recent one.
+            // A new status window is created on each call, and the one before it is let go.
+            if (fStatus != null) fStatus.Dispose();
             fStatus = new frmStatus();
             fStatus.Show(strMsg);
         }

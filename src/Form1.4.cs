@@ -319,20 +319,20 @@ namespace Exports
         }
         /// <summary>
         /// Variant of the report that puts unit names and, when carda is shorter than ten
-        /// characters, the commodity code on every detail row. Sums here are int, so each column
-        /// total must fit in 32 bits, or Convert.ToInt32 and the additions overflow.
+        /// characters, the commodity code on every detail row. Sums are Int64, as in the report
+        /// above.
         /// </summary>
         private void ffCallReportEX545(int maxDom_or_For)
         {
 
-            int domcardsMTD = 0;
-            int domquan1MTD = 0;
-            int domquan2MTD = 0;
-            int domval1MTD = 0;
-            int domcardsYTD = 0;
-            int domquan1YTD = 0;
-            int domquan2YTD = 0;
-            int domval1YTD = 0;
+            Int64 domcardsMTD = 0;
+            Int64 domquan1MTD = 0;
+            Int64 domquan2MTD = 0;
+            Int64 domval1MTD = 0;
+            Int64 domcardsYTD = 0;
+            Int64 domquan1YTD = 0;
+            Int64 domquan2YTD = 0;
+            Int64 domval1YTD = 0;
             string caption;
             string dist, quantity1, quantity1Y, quantity2;
             string quantity2Y, country, value1Y;
@@ -384,15 +384,17 @@ namespace Exports
                 writer.WriteLine("<table length=100% width=80% border=1>");
                 if (carda.Length < 10)
                 {
-                    writer.WriteLine("<tr><th></th><th></th><th></th><th></th><th></th><th colspan=5 id='M'>Current Month</th><th colspan=5 id='Y'>Cumulative - Year To Date</td></tr>");
-                    writer.WriteLine("<tr align='right'><th>COUNTRY</th><th>DISTRICT</th><th>UNIT_1</th><th>UNIT_2</th><th>County" +
+                    // The headings follow the cells of each detail row: the commodity, then the
+                    // month's count ahead of the two units.
+                    writer.WriteLine("<tr><th></th><th></th><th></th><th colspan=6 id='M'>Current Month</th><th colspan=4 id='Y'>Cumulative - Year To Date</td></tr>");
+                    writer.WriteLine("<tr align='right'><th>COMMODITY</th><th>COUNTRY</th><th>DISTRICT</th><th>Count</th><th>UNIT_1</th><th>UNIT_2" +
                              "</th><th>QTY_1</th><th>QTY_2</th><th>F.A.S VAL" +
                              "</th><th>COUNT</th><th>QTY_1</th><td>QTY_2</th><th>F.A.S VAL" + "</th></tr>");
                 }
                 else
                 {
-                    writer.WriteLine("<tr><th></th><th></th><th></th><th></th><th colspan=6 id='M'>Current Month</th><th colspan=4 id='Y'>Cumulative - Year To Date</th></tr>");
-                    writer.WriteLine("<tr align='right'><th>COUNTRY</th><th>DISTRICT</th><th>UNIT_1</th><th>UNIT_2</th><th>Count" +
+                    writer.WriteLine("<tr><th></th><th></th><th></th><th colspan=6 id='M'>Current Month</th><th colspan=4 id='Y'>Cumulative - Year To Date</th></tr>");
+                    writer.WriteLine("<tr align='right'><th></th><th>COUNTRY</th><th>DISTRICT</th><th>Count</th><th>UNIT_1</th><th>UNIT_2" +
                             "</th><th>QTY_1</th><th>QTY_2</th>" +
                             "<th>F.A.S VAL</th><th>COUNT</th><th>QTY_1</th><th>QTY_2</th>" +
                             "<th>F.A.S VAL" + "</th></tr>");
@@ -442,22 +444,22 @@ namespace Exports
                             country = foundRows1[0]["CTY_NAME"].ToString() + "       ";
                             foundRows1 = distTable.Select("DISTRICT = '" + foundRows[txx]["DISTRICT"] + "'");
                             dist = foundRows1[0]["DIST_NAME"].ToString().Trim() + "       ";
-                            cardsMO = Convert.ToInt32(foundRows[txx]["CARDS_MO"]).ToString() + "     ";
-                            value1Y = Convert.ToInt32(foundRows[txx]["CARDS_YR"]).ToString() + "       ";
-                            quantity1 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt32(foundRows[txx]["QTY1_MO"])) + "               ";
-                            quantity2 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt32(foundRows[txx]["QTY2_MO"])) + "               ";
-                            value1F = string.Format("{0:###,###,###,###,##0}", Convert.ToInt32(foundRows[txx]["ALL_VAL_MO"])) + "                ";
-                            quantity1Y = string.Format("{0:###,###,###,###,##0}", Convert.ToInt32(foundRows[txx]["QTY1_YR"])) + "             ";
-                            quantity2Y = string.Format("{0:###,###,###,###,##0}", Convert.ToInt32(foundRows[txx]["QTY2_YR"])) + "            ";
-                            value1FY = string.Format("{0:###,###,###,###,##0}", Convert.ToInt32(foundRows[txx]["ALL_VAL_YR"]));
-                            domcardsMTD = domcardsMTD + Convert.ToInt32(foundRows[txx]["CARDS_MO"]);
-                            domquan1MTD = domquan1MTD + Convert.ToInt32(foundRows[txx]["QTY1_MO"]);
-                            domquan2MTD = domquan2MTD + Convert.ToInt32(foundRows[txx]["QTY2_MO"]);
-                            domval1MTD = domval1MTD + Convert.ToInt32(foundRows[txx]["ALL_VAL_MO"]);
-                            domcardsYTD = domcardsYTD + Convert.ToInt32(foundRows[txx]["CARDS_YR"]);
-                            domquan1YTD = domquan1YTD + Convert.ToInt32(foundRows[txx]["QTY1_YR"]);
-                            domquan2YTD = domquan2YTD + Convert.ToInt32(foundRows[txx]["QTY2_YR"]);
-                            domval1YTD = domval1YTD + Convert.ToInt32(foundRows[txx]["ALL_VAL_YR"]);
+                            cardsMO = Convert.ToInt64(foundRows[txx]["CARDS_MO"]).ToString() + "     ";
+                            value1Y = Convert.ToInt64(foundRows[txx]["CARDS_YR"]).ToString() + "       ";
+                            quantity1 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[txx]["QTY1_MO"])) + "               ";
+                            quantity2 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[txx]["QTY2_MO"])) + "               ";
+                            value1F = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[txx]["ALL_VAL_MO"])) + "                ";
+                            quantity1Y = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[txx]["QTY1_YR"])) + "             ";
+                            quantity2Y = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[txx]["QTY2_YR"])) + "            ";
+                            value1FY = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[txx]["ALL_VAL_YR"]));
+                            domcardsMTD = domcardsMTD + Convert.ToInt64(foundRows[txx]["CARDS_MO"]);
+                            domquan1MTD = domquan1MTD + Convert.ToInt64(foundRows[txx]["QTY1_MO"]);
+                            domquan2MTD = domquan2MTD + Convert.ToInt64(foundRows[txx]["QTY2_MO"]);
+                            domval1MTD = domval1MTD + Convert.ToInt64(foundRows[txx]["ALL_VAL_MO"]);
+                            domcardsYTD = domcardsYTD + Convert.ToInt64(foundRows[txx]["CARDS_YR"]);
+                            domquan1YTD = domquan1YTD + Convert.ToInt64(foundRows[txx]["QTY1_YR"]);
+                            domquan2YTD = domquan2YTD + Convert.ToInt64(foundRows[txx]["QTY2_YR"]);
+                            domval1YTD = domval1YTD + Convert.ToInt64(foundRows[txx]["ALL_VAL_YR"]);
                             writer.WriteLine("<tr align='right'><td>" + caption +
                                 "</td><td align='left'>" + country.Substring(0,7) +
                                 "</td><td>" + dist +

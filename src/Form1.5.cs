@@ -18,8 +18,8 @@ namespace Exports
             // and district together.
             if (dataGridView1.DataSource == cTable || dataGridView1.DataSource == ctyTable
                       || dataGridView1.DataSource == distTable) {
-              // CurrentRow.Index is used as an index into the table's Rows. This assumes the grid
-              // shows the table unsorted and unfiltered.
+              // The code is read from the grid's current row, so a sorted or filtered grid gives
+              // the record shown.
               int recNo = dataGridView1.CurrentRow.Index;
               datafilename="summary";
                 if (dataGridView1.DataSource == ctyTable) {
@@ -36,7 +36,7 @@ namespace Exports
                     // Select returns every row with this code. DisplayRecordCTYDIST receives the
                     // full array.
                     detlrow = ctyTable.Select("CTY_CODE = '"
-                      + ctyTable.Rows[recNo]["CTY_CODE"].ToString() + "'");
+                      + dataGridView1.Rows[recNo].Cells["CTY_CODE"].Value.ToString() + "'");
 lblCountry.Text = "Exports to " +
       dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["CTY_NAME"].Value.ToString().Trim();
                         DisplayRecordCTYDIST("NO", "CTY", "",detlrow);
@@ -57,7 +57,7 @@ lblCountry.Text = "Exports to " +
                     Unit2="";
                     lblSummCom.Text="";
                     detlrow = distTable.Select("DISTRICT = '"
-                        + distTable.Rows[recNo]["DISTRICT"].ToString() + "'");
+                        + dataGridView1.Rows[recNo].Cells["DISTRICT"].Value.ToString() + "'");
 lblCountry.Text = "Exports to " +
      dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["DIST_NAME"].Value.ToString().Trim();
 
@@ -134,8 +134,8 @@ lblCountry.Text = "Exports to " +
                     // district the caller passed, matched by name rather than by code.
                     detlrow=dTable.Select("COMMODITY='"
                             + dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString()
-                            + "' and CTY_NAME='" + l_cty
-                            + "' and DIST_NAME='" + l_dist + "'");
+                            + "' and CTY_NAME='" + l_cty.Replace("'", "''")
+                            + "' and DIST_NAME='" + l_dist.Replace("'", "''") + "'");
                 lblCountry.Text = "Exports from " +
                 l_cty + " Through " +
                 l_dist + " Customs District";
@@ -384,11 +384,11 @@ lblSelectedFile.Text="Detail File      ";
             if (lblSelectedFile.Text.ToString() == "Summary File") 
                 fcomboCommoditySelectChange();
             else {
-                string locater="";
+                string locater=comboArea.Text;
                 if (comboArea.Visible && locater.IndexOf("(") >0 ) {
                     locater=comboArea.Items[comboArea.SelectedIndex].ToString(); ;
                     string locater1=locater;
-                    locater1=locater1.Substring(locater.IndexOf("(") +1);
+                    locater1=locater1.Substring(locater.LastIndexOf("(") +1);
                     // The text between the parentheses is the area code. Four characters means a
                     // country (choice 1); anything else is taken as a district (choice 2).
                     locater1=locater1.Substring(0,locater1.IndexOf(")"));

@@ -265,8 +265,8 @@ namespace Exports
                         if (strType == "System.String")
                         {
                             // Only System.String columns are quoted. Embedded quote characters are
-                            // written as they stand.
-                            txtDocument.Text = txtDocument.Text + '"' + dataGridView1.Rows[j].Cells[i].Value.ToString() + '"' + ",";
+                            // doubled.
+                            txtDocument.Text = txtDocument.Text + '"' + dataGridView1.Rows[j].Cells[i].Value.ToString().Replace("\"", "\"\"") + '"' + ",";
                         }
                         else
                         {
@@ -309,18 +309,17 @@ namespace Exports
 
                 for (int j = 0; j < dataGridView1.RowCount; j++)
                 {
-                    // The row text starts with "<tr align=right>" and is written once here. The
-                    // cells are then appended to that same text, which is written again at line
-                    // 272.
+                    // The row's opening tag is written here, and the text is emptied for its
+                    // cells.
                     txtDocument.Text = "<tr align=right>";
                     myStreamWriter.Write(txtDocument.Text.ToString());
+                    txtDocument.Text = "";
                     for (i = 0; i < SelectedFile.Columns.Count; i++)
                     {
                         column = SelectedFile.Columns[i].ToString();
-                        // Cell values come from SelectedFile.Rows[j], not from the grid. The loop
-                        // count comes from the grid, so the table needs at least as many rows as
-                        // the grid shows.
-                        txtDocument.Text = txtDocument.Text + "<td><font size=2>" + SelectedFile.Rows[j][column].ToString() + "</font></td>";
+                        // Cell values come from the grid's row j, so the rows are written as the
+                        // grid shows them, filtered and sorted.
+                        txtDocument.Text = txtDocument.Text + "<td><font size=2>" + dataGridView1.Rows[j].Cells[column].Value.ToString() + "</font></td>";
 
                     }
                     txtDocument.Text = txtDocument.Text + "</tr>" + System.Environment.NewLine;
@@ -354,7 +353,7 @@ namespace Exports
                         strType = SelectedFile.Columns[i].DataType.ToString();
                         if (strType == "System.String")
                         {
-                            txtDocument.Text = txtDocument.Text + '"' + dataGridView1.Rows[j].Cells[i].Value.ToString() + '"' + ",";
+                            txtDocument.Text = txtDocument.Text + '"' + dataGridView1.Rows[j].Cells[i].Value.ToString().Replace("\"", "\"\"") + '"' + ",";
                         }
                         else
                         {
@@ -389,13 +388,11 @@ namespace Exports
                 {
                     // The opening tag carries column 1's value as its text before the child
                     // elements.
-                    txtDocument.Text = "<" + Column + ">" + SelectedFile.Rows[j][Column].ToString() + System.Environment.NewLine;
+                    txtDocument.Text = "<" + Column + ">" + dataGridView1.Rows[j].Cells[Column].Value.ToString() + System.Environment.NewLine;
                     myStreamWriter.Write(txtDocument.Text.ToString());
 
                     txtDocument.Text = "";
-                    // The loop bound leaves out the last column, so it never appears as a child
-                    // element.
-                    for (i = 0; i < SelectedFile.Columns.Count - 1; i++)
+                    for (i = 0; i < SelectedFile.Columns.Count; i++)
                     {
                         // Column 2's value is wrapped in quote characters inside its element. The
                         // other columns are written bare.
@@ -654,10 +651,9 @@ namespace Exports
                 concat = dataGridView1.Rows[i].Cells["CTY_NAME"].Value.ToString().Trim() + blank;
                 concat = concat.Substring(0, 30);
                 concat = concat + dataGridView1.Rows[i].Cells["DIST_NAME"].Value.ToString().Trim();
-                // FindString is a prefix match over the whole list, so it skips entries that have
-                // already been added. It also skips any entry that an existing entry starts with.
-                // (Mono's FindString(s, 0) never returns on a list of one entry.)
-                if (comboCTYDIST.FindString(concat) == -1)
+                // FindStringExact looks over the whole list, so it skips entries that have already
+                // been added. (Mono's FindString(s, 0) never returns on a list of one entry.)
+                if (comboCTYDIST.FindStringExact(concat) == -1)
                     comboCTYDIST.Items.Add(concat.ToString());
             }
             comboCTYDIST.Visible = true;

@@ -385,10 +385,10 @@ namespace Exports
             System.IO.StreamReader sr=null;
             string fn = mycdrom.Driveletter + "REF\\";
             string fn1 = fn.Substring(0, fn.Length) + "EXP_DETL";
-            // Area items are built as "NAME (CODE)", so the code starts right after the first "(".
+            // Area items are built as "NAME (CODE)", so the code starts right after the last "(".
             // Country codes are read as 4 characters and district codes as 2; for example, "Name
             // (1234)" gives "1234".
-            int j = comboArea.Items[comboArea.SelectedIndex].ToString().IndexOf("(");
+            int j = comboArea.Items[comboArea.SelectedIndex].ToString().LastIndexOf("(");
             string pSel1, pIndex, pField;
             if (comboChoice.SelectedIndex == 1)
             { pSel1= comboArea.Items[comboArea.SelectedIndex].ToString().Substring(j + 1, 4);
@@ -433,13 +433,18 @@ namespace Exports
                 }
              
             }
-            catch
-            { label1.Text = ""; }
+            catch (System.Exception ex)
+            { label1.Text = "";
+                HideStatusIndicators();
+                MessageBox.Show("Commodities could not be loaded." + System.Environment.NewLine + System.Environment.NewLine +
+                    "Exception: " + ex.Message);
+            }
             finally
             {if (sr != null)
                 { HideStatusIndicators();
                     sr.Close();
                 }
+                code4.closeAll();
             }
             // Each raw code gets its description from cTable, giving lines like "8471300100
             // description".

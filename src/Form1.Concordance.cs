@@ -163,27 +163,29 @@ namespace Exports
             comboConcord.Items.Add("hi-tech categories");
             comboConcord.Focus();
 
-            // Each of these readers is opened with CloseConnection, so the connection is closed
-            // when a reader is closed. The readers here are replaced without being closed first.
+            // Each reader is closed before the next one opens on the shared connection, which
+            // stays open for them. The lists are emptied first, so a second load does not repeat
+            // their entries.
+            sitcCodes.Clear(); aSitDesc.Clear(); aNaic.Clear(); aNaicDesc.Clear();
+            aEnduse.Clear(); aEndDesc.Clear(); aHitech.Clear(); aHiDesc.Clear();
             tSQLString = "select * from sitc";
             myCommand1 = new System.Data.OleDb.OleDbCommand(tSQLString, m_sqlConnection);
-            System.Data.OleDb.OleDbDataReader myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            System.Data.OleDb.OleDbDataReader myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.Default);
             while (myReader.Read())
             {
                 tCode = myReader["SITC"].ToString().Trim();
                 tDesc = myReader["SITCDESC"].ToString().Trim();
-                // The code lists and description lists are appended to, never cleared. Running
-                // this handler again adds duplicate entries, and fDispConcord indexes both lists
-                // by the code list's count.
+                // fDispConcord indexes both lists by the code list's count.
                 sitcCodes.Add(tCode);
                 // The ten spaces after the code let fDispConcord recover it with Substring(0,
                 // 10).Trim(). This only works while codes are at most 10 characters long.
                 aSitDesc.Add(tCode + "          " + tDesc);
             }
+            myReader.Close();
 
             tSQLString = "select * from naic";
             myCommand1 = new System.Data.OleDb.OleDbCommand(tSQLString, m_sqlConnection);
-            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.Default);
             while (myReader.Read())
             {
                 tCode = myReader["NAICS"].ToString().Trim();
@@ -191,10 +193,11 @@ namespace Exports
                 aNaic.Add(tCode);
                 aNaicDesc.Add(tCode + "          " + tDesc);
             }
+            myReader.Close();
 
             tSQLString = "select * from enduse";
             myCommand1 = new System.Data.OleDb.OleDbCommand(tSQLString, m_sqlConnection);
-            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.Default);
             while (myReader.Read())
             {
                 tCode = myReader["ENDUSE"].ToString().Trim();
@@ -202,10 +205,11 @@ namespace Exports
                 aEnduse.Add(tCode);
                 aEndDesc.Add(tCode + "          " + tDesc);
             }
+            myReader.Close();
 
             tSQLString = "select * from hitech";
             myCommand1 = new System.Data.OleDb.OleDbCommand(tSQLString, m_sqlConnection);
-            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.Default);
             while (myReader.Read())
             {
                 tCode = myReader["HITECH"].ToString().Trim();
@@ -213,6 +217,7 @@ namespace Exports
                 aHitech.Add(tCode);
                 aHiDesc.Add(tCode + "          " + tDesc);
             }
+            myReader.Close();
 
             System.Data.DataSet tDataset = new System.Data.DataSet();
             // Inner joins: a Concord row whose SITC, END_USE or NAICS code has no match in its
@@ -420,9 +425,11 @@ namespace Exports
             comboConcord.Items.Add("NAICS");
             comboConcord.Items.Add("hi-tech categories");
 
+            sitcCodes.Clear(); aSitDesc.Clear(); aNaic.Clear(); aNaicDesc.Clear();
+            aEnduse.Clear(); aEndDesc.Clear(); aHitech.Clear(); aHiDesc.Clear();
             tSQLString = "select * from sitc";
             myCommand1 = new System.Data.OleDb.OleDbCommand(tSQLString, m_sqlConnection);
-            System.Data.OleDb.OleDbDataReader myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            System.Data.OleDb.OleDbDataReader myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.Default);
             while (myReader.Read())
             {
                 // This handler reads a CODE column and DESCRIP_1/ENDDESC, whereas menuItem10_Click
@@ -433,10 +440,11 @@ namespace Exports
                 sitcCodes.Add(tCode);
                 aSitDesc.Add(tCode + "          " + tDesc);
             }
+            myReader.Close();
 
             tSQLString = "select * from naic";
             myCommand1 = new System.Data.OleDb.OleDbCommand(tSQLString, m_sqlConnection);
-            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.Default);
             while (myReader.Read())
             {
                 tCode = myReader["CODE"].ToString().Trim();
@@ -444,10 +452,11 @@ namespace Exports
                 aNaic.Add(tCode);
                 aNaicDesc.Add(tCode + "          " + tDesc);
             }
+            myReader.Close();
 
             tSQLString = "select * from enduse";
             myCommand1 = new System.Data.OleDb.OleDbCommand(tSQLString, m_sqlConnection);
-            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.Default);
             while (myReader.Read())
             {
                 tCode = myReader["CODE"].ToString().Trim();
@@ -455,10 +464,11 @@ namespace Exports
                 aEnduse.Add(tCode);
                 aEndDesc.Add(tCode + "          " + tDesc);
             }
+            myReader.Close();
 
             tSQLString = "select * from hitech";
             myCommand1 = new System.Data.OleDb.OleDbCommand(tSQLString, m_sqlConnection);
-            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            myReader = myCommand1.ExecuteReader(System.Data.CommandBehavior.Default);
             while (myReader.Read())
             {
                 tCode = myReader["CODE"].ToString().Trim();
@@ -466,12 +476,16 @@ namespace Exports
                 aHitech.Add(tCode);
                 aHiDesc.Add(tCode + "          " + tDesc);
             }
+            myReader.Close();
 
             System.Data.DataSet tDataset = new System.Data.DataSet();
             tDataset = GetDataSet("Select a.COMMODITY,a.DESCRIP_1,a.DESCRIP_2,a.QUANTITY_1,a.QUANTITY_2,a.SITC, b.SITCDESC," +
                 "a.END_USE,c.ENDDESC,a.NAICS,d.NAICDESC,a.HITECH FROM Concord a, Sitc b, Enduse c, Naic d WHERE a.sitc=b.code " +
                 "AND a.end_use=c.code AND a.naics=d.code", "Tablename0");
             conTable = tDataset.Tables[0];
+            // The description searches name the columns of menuItem10_Click's layout.
+            conTable.Columns["DESCRIP_1"].ColumnName = "DESCRIPTN";
+            conTable.Columns["ENDDESC"].ColumnName = "EUDESC";
             // Binds to the DefaultView explicitly; conTable's RowFilter then changes the grid
             // directly.
             dataGridView1.DataSource = tDataset.Tables[0].DefaultView;

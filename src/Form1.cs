@@ -632,8 +632,7 @@ namespace Exports
 				{
 					endpos = System.Convert.ToInt32(p_struct[i,1].ToString() );
 					pRow[i] = pString.Substring(startpos,endpos).ToString() ;
-					// Only COMM_DESC is trimmed, and only inside the loop. The last row, added
-					// after the loop, keeps its padding.
+					// Only COMM_DESC is trimmed, here and for the last row after the loop.
 					if (p_struct[i,0].ToString() == "COMM_DESC")
 						pRow[i] = pRow[i].ToString().Trim();
 					startpos =  startpos + endpos;
@@ -650,6 +649,8 @@ namespace Exports
 			{
 				endpos = System.Convert.ToInt32(p_struct[i,1].ToString() );
 				pRow[i] = pString.Substring(startpos,endpos).ToString() ;
+				if (p_struct[i,0].ToString() == "COMM_DESC")
+					pRow[i] = pRow[i].ToString().Trim();
 				startpos =  startpos + endpos;
 			}
 			pTable.Rows.Add(pRow); 
@@ -659,7 +660,7 @@ namespace Exports
 		/// <summary>
 		/// Scans the ready drives for a volume label that starts with "CDEX_", then takes the year
 		/// from label characters 5-6 and the month from characters 8-9 to add to the title. The
-		/// return value is always the fixed path that is assigned after the loop.
+		/// return value is the root of that drive, or "" when no such disc is found.
 		/// </summary>
 		public string fgetDrive()
 		{
@@ -687,7 +688,6 @@ namespace Exports
 					
 				}
 			}
-			myDrive="C:\\TESTExp\\";
 			return myDrive;
 		}
 

@@ -27,6 +27,8 @@ namespace System.Data.OleDb
 
         public OleDbDataReader ExecuteReader(CommandBehavior behavior)
         {
+            if (Connection.State != ConnectionState.Open)
+                throw new InvalidOperationException("ExecuteReader requires an open and available Connection.");
             return new OleDbDataReader(Run(), (behavior & CommandBehavior.CloseConnection) != 0 ? Connection : null);
         }
 

@@ -70,9 +70,12 @@ namespace System.Data.OleDb
         public bool Read()
         {
             row++;
-            if (row < table.Rows.Count) return true;
+            return row < table.Rows.Count;
+        }
+
+        public void Close()
+        {
             if (closeOnEnd != null) closeOnEnd.Close();
-            return false;
         }
 
         public object this[string name]

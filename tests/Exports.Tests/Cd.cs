@@ -33,5 +33,21 @@ namespace Exports.Tests
         {
             return string.Format("{0:###,###,###,###,##0}", value);
         }
+
+        /// <summary>A copy of the sample CD in which each line of a root text file is kept where the test
+        /// says so.</summary>
+        public static string Copy(Func<string, string, bool> keep)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), "exports-test-cd-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(copy, "REF"));
+            foreach (string file in Directory.GetFiles(Path.Combine(App.CdRom, "REF")))
+                File.Copy(file, Path.Combine(copy, "REF", Path.GetFileName(file)));
+            foreach (string file in Directory.GetFiles(App.CdRom))
+            {
+                string name = Path.GetFileName(file);
+                File.WriteAllText(Path.Combine(copy, name), string.Join("\r\n", Lines(name).Where(l => keep(name, l))));
+            }
+            return copy + Path.DirectorySeparatorChar;
+        }
     }
 }

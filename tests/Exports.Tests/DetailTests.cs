@@ -98,6 +98,60 @@ namespace Exports.Tests
         }
 
         [Fact]
+        public void ARecordWhoseCountryOrDistrictIsMissingIsReported()
+        {
+            // GERMANY (4280) and NEW ORLEANS, LA (20) are left out of the country and district files.
+            string cd = Cd.Copy((file, line) => !(file == "EXP_CTY.TXT" && line.StartsWith("4280") || file == "EXP_DIST.TXT" && line.StartsWith("20")));
+            App.Run(app =>
+            {
+                const string failed = "Detail records could not be loaded.";
+                OpenDetail(app, "8471300100");
+                Assert.StartsWith(failed, app.Messages.Single());
+
+                app.Pick("comboChoice", 1);
+                app.Pick("comboArea", "MEXICO (2010)");
+                app.Button("btnSelectArea");
+                app.Messages.Clear();
+                app.Pick("comboCommodity", "0102210010");
+                Assert.StartsWith(failed, app.Messages.Single());
+
+                app.Pick("comboChoice", 2);
+                app.Pick("comboArea", "BALTIMORE, MD (13)");
+                app.Button("btnSelectArea");
+                app.Messages.Clear();
+                app.Pick("comboCommodity", "8471300100");
+                Assert.StartsWith(failed, app.Messages.Single());
+
+                app.Then(d =>
+                {
+                    App.Control<RadioButton>(d, "radioDistrict").Checked = true;
+                    ListBox list = App.Control<ListBox>(d, "lstArea");
+                    list.SelectedIndex = list.FindStringExact("BALTIMORE, MD (13)");
+                    App.Control<Button>(d, "btnOK").PerformClick();
+                });
+                app.ThenSave(App.TempFile("csv"), 1);
+                app.Messages.Clear();
+                app.Menu("menuItem6");
+                Assert.StartsWith("File could not be created or written to.", app.Messages.Single());
+            }, cd);
+        }
+
+        [Fact]
+        public void ARecordPageShowsACountryWhoseNameHoldsAnApostrophe()
+        {
+            string cd = Cd.Copy((file, line) => true);
+            string cty = Path.Combine(cd, "EXP_CTY.TXT");
+            File.WriteAllText(cty, File.ReadAllText(cty).Replace("4280GERMANY      ", "4280COTE D'IVOIRE"));
+            App.Run(app =>
+            {
+                OpenDetail(app, "8471300100");
+                app.DoubleClickRow(Array.IndexOf(Rows(app, "CTY_CODE"), "4280"));
+                Assert.Contains(" - Exports to COTE D'IVOIRE", app.Page);
+                Assert.Contains(" - District - BALTIMORE, MD", app.Page);
+            }, cd);
+        }
+
+        [Fact]
         public void ADetailRecordPageNamesItsAreaAndTheListMovesToAnother()
         {
             App.Run(app =>

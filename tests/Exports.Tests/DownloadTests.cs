@@ -27,12 +27,12 @@ namespace Exports.Tests
                 DetailTests.OpenDetail(app, "8471300100");
                 string[] levels = { "menuItem2", "menuItem3", "menuItem4", "menuItem5" };
                 int[] lengths = { 2, 4, 6, 10 };
-                string txt = null;
+                string csv = null, txt = null;
                 for (int i = 0; i < levels.Length; i++)
                 {
                     string prefix = "8471300100".Substring(0, lengths[i]);
                     string[] expected = Cd.Detail(l => l.Substring(1, lengths[i]) == prefix).Select(l => l.Substring(0, 17)).ToArray();
-                    string csv = App.TempFile("csv");
+                    csv = App.TempFile("csv");
                     txt = App.TempFile("txt");
                     app.ThenSave(csv, 1);
                     app.Menu(levels[i]);
@@ -41,6 +41,10 @@ namespace Exports.Tests
                     Assert.Equal(expected, Keys(csv, true));
                     Assert.Equal(expected, Keys(txt, false));
                 }
+                Assert.StartsWith("\"DF\",\"COMMODITY\",\"COMM_DESC\",\"UNIT_QY1\",\"UNIT_QY2\",\"CTY_CODE\",\"CTY_NAME\",\"DISTRICT\",\"DIST_NAME\",\"YEAR\",",
+                    File.ReadAllLines(csv)[0]);
+                Assert.StartsWith("DF(1),COMMODITY(10),COMM_DESC(50),UNIT_QY1(3),UNIT_QY2(3),CTY_CODE(4),CTY_NAME(30),DISTRICT(2),DIST_NAME(30),YEAR(4),",
+                    File.ReadAllLines(txt)[0]);
                 string line = File.ReadAllLines(txt)[1];
                 Assert.Contains("PORTABLE DIGITAL COMPUTERS, UNDER 10 KG", line.Substring(11, 50));
                 Assert.Equal("18471300100", line.Substring(0, 11));

@@ -78,7 +78,7 @@ namespace Exports.Tests
                 app.Button("btnTotal");
                 string page = app.Page;
                 Assert.Contains("<td header='M DM I1' align='right'>" + Cd.Format(Cd.Sum("QTY1_MO", l => l.StartsWith("10101"))) + "</td>", page);
-                Assert.Contains("<td header='Y DM I3' align='right'>" + Cd.Format(Cd.Sum("ALL_VAL_YR", l => l.StartsWith("10101"))) + "</td>", page);
+                Assert.Contains("<td header='Y DY I3' align='right'>" + Cd.Format(Cd.Sum("ALL_VAL_YR", l => l.StartsWith("10101"))) + "</td>", page);
                 Assert.Contains("<td header='M FM I3' align='right'>" + Cd.Format(Cd.Sum("ALL_VAL_MO", l => l.StartsWith("20101"))) + "</td>", page);
 
                 // Without a heading there is nothing to total.

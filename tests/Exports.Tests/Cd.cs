@@ -34,9 +34,9 @@ namespace Exports.Tests
             return string.Format("{0:###,###,###,###,##0}", value);
         }
 
-        /// <summary>A copy of the sample CD in which each line of a root text file is kept where the test
-        /// says so.</summary>
-        public static string Copy(Func<string, string, bool> keep)
+        /// <summary>A copy of the sample CD in which each line of a root text file becomes what the test
+        /// makes of it, or is left out where that is null.</summary>
+        public static string Copy(Func<string, string, string> line)
         {
             string copy = Path.Combine(Path.GetTempPath(), "exports-test-cd-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(copy, "REF"));
@@ -45,7 +45,7 @@ namespace Exports.Tests
             foreach (string file in Directory.GetFiles(App.CdRom))
             {
                 string name = Path.GetFileName(file);
-                File.WriteAllText(Path.Combine(copy, name), string.Join("\r\n", Lines(name).Where(l => keep(name, l))));
+                File.WriteAllText(Path.Combine(copy, name), string.Join("\r\n", Lines(name).Select(l => line(name, l)).Where(l => l != null)));
             }
             return copy + Path.DirectorySeparatorChar;
         }

@@ -101,7 +101,7 @@ namespace Exports.Tests
         public void ARecordWhoseCountryOrDistrictIsMissingIsReported()
         {
             // GERMANY (4280) and NEW ORLEANS, LA (20) are left out of the country and district files.
-            string cd = Cd.Copy((file, line) => !(file == "EXP_CTY.TXT" && line.StartsWith("4280") || file == "EXP_DIST.TXT" && line.StartsWith("20")));
+            string cd = Cd.Copy((file, line) => file == "EXP_CTY.TXT" && line.StartsWith("4280") || file == "EXP_DIST.TXT" && line.StartsWith("20") ? null : line);
             App.Run(app =>
             {
                 const string failed = "Detail records could not be loaded.";
@@ -122,13 +122,7 @@ namespace Exports.Tests
                 app.Pick("comboCommodity", "8471300100");
                 Assert.StartsWith(failed, app.Messages.Single());
 
-                app.Then(d =>
-                {
-                    App.Control<RadioButton>(d, "radioDistrict").Checked = true;
-                    ListBox list = App.Control<ListBox>(d, "lstArea");
-                    list.SelectedIndex = list.FindStringExact("BALTIMORE, MD (13)");
-                    App.Control<Button>(d, "btnOK").PerformClick();
-                });
+                DownloadTests.ThenArea(app, "radioDistrict", "BALTIMORE, MD (13)");
                 app.ThenSave(App.TempFile("csv"), 1);
                 app.Messages.Clear();
                 app.Menu("menuItem6");
@@ -139,9 +133,7 @@ namespace Exports.Tests
         [Fact]
         public void ARecordPageShowsACountryWhoseNameHoldsAnApostrophe()
         {
-            string cd = Cd.Copy((file, line) => true);
-            string cty = Path.Combine(cd, "EXP_CTY.TXT");
-            File.WriteAllText(cty, File.ReadAllText(cty).Replace("4280GERMANY      ", "4280COTE D'IVOIRE"));
+            string cd = Cd.Copy((file, line) => file == "EXP_CTY.TXT" ? line.Replace("4280GERMANY      ", "4280COTE D'IVOIRE") : line);
             App.Run(app =>
             {
                 OpenDetail(app, "8471300100");

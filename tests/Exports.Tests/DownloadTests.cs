@@ -52,6 +52,18 @@ namespace Exports.Tests
             });
         }
 
+        /// <summary>Form4, when it opens next, picks the area by the country or district choice.</summary>
+        internal static void ThenArea(App app, string choice, string area)
+        {
+            app.Then(d =>
+            {
+                App.Control<RadioButton>(d, choice).Checked = true;
+                ListBox list = App.Control<ListBox>(d, "lstArea");
+                list.SelectedIndex = list.FindStringExact(area);
+                App.Control<Button>(d, "btnOK").PerformClick();
+            });
+        }
+
         [Theory]
         [InlineData("radioCountry", "GERMANY (4280)", 11, "4280")]
         [InlineData("radioDistrict", "SEATTLE, WA (30)", 15, "30")]
@@ -62,13 +74,7 @@ namespace Exports.Tests
                 string csv = App.TempFile("csv"), txt = App.TempFile("txt");
                 foreach (string file in new[] { csv, txt })
                 {
-                    app.Then(d =>
-                    {
-                        App.Control<RadioButton>(d, choice).Checked = true;
-                        ListBox list = App.Control<ListBox>(d, "lstArea");
-                        list.SelectedIndex = list.FindStringExact(area);
-                        App.Control<Button>(d, "btnOK").PerformClick();
-                    });
+                    ThenArea(app, choice, area);
                     app.ThenSave(file, file == csv ? 1 : 2);
                     app.Menu("menuItem6");
                 }

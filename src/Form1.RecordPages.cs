@@ -7,7 +7,7 @@ namespace Exports
 {
     public partial class Form1 : System.Windows.Forms.Form
     {
-        #region "DisplyRecordCTYDIST() Procedure"
+        #region "DisplayRecordCTYDIST() Procedure"
         // Procedure will create HTML File for CTY/DIST level
         private void DisplayRecordCTYDIST(string strdidSearch, string namefile, string pComm, DataRow[] lTemp)
         {
@@ -100,7 +100,7 @@ namespace Exports
         #endregion
 
         #region "DisplayRecord() Procedure"
-        // Procedure will create HTML filr COMM and HS level
+        // Procedure will create HTML file COMM and HS level
         private void DisplayRecord(string strdidSearch, string namefile, string pComm, DataRow[] lTemp, string pPara)
         {
             string VF1, VF2;

@@ -182,7 +182,7 @@ namespace Exports
         /// Returning from a concordance, country or district grid reopens the summary or detail
         /// file that was active; from any other view it goes back to browsing.
         /// </summary>
-        private void btnReturn_Clickkkk(object sender, System.EventArgs e)
+        private void btnReturnToFile_Click(object sender, System.EventArgs e)
         { if (dataGridView1.DataSource == conTable || dataGridView1.DataSource ==  ctyTable || dataGridView1.DataSource == distTable)
             { if (mSummDetl == "Summary File") 
                 { comboChoice.Visible = false;
@@ -497,7 +497,7 @@ namespace Exports
         /// Any key other than Enter or navigation hides the area picker and its button, so the area
         /// must be picked again after the choice changes.
         /// </summary>
-        private void comboChoice_PreviewKeyDownn(object sender, System.Windows.Forms.PreviewKeyDownEventArgs e)
+        private void comboChoice_PreviewKeyDownHideArea(object sender, System.Windows.Forms.PreviewKeyDownEventArgs e)
         { if (e.KeyCode == System.Windows.Forms.Keys.Return)
             {  comboChoice.Focus();
             }

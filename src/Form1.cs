@@ -474,7 +474,7 @@ namespace Exports
 				}
 			}
 		}
-		public string CommmoditySelected 
+		public string CommoditySelected 
 		{ 
 			get 
 			{ 

@@ -8,7 +8,7 @@ namespace Exports
     /// The commodity search dialog of menuSearch_Click. It lists the entries it is given and narrows
     /// them as the user types: a leading digit matches the code at the start of an entry, other
     /// text matches words in the description. OK or a double-click hands the picked entry, as it
-    /// stands in the list, to Form1.CommmoditySelected; Cancel, or OK with nothing picked, hands "".
+    /// stands in the list, to Form1.CommoditySelected; Cancel, or OK with nothing picked, hands "".
     /// </summary>
     public class Form2 : System.Windows.Forms.Form
     {
@@ -134,7 +134,7 @@ namespace Exports
 
         private void fPick()
         {
-            ((Form1)this.Owner).CommmoditySelected = lstCommodity.SelectedIndex > -1 ? lstCommodity.SelectedItem.ToString() : "";
+            ((Form1)this.Owner).CommoditySelected = lstCommodity.SelectedIndex > -1 ? lstCommodity.SelectedItem.ToString() : "";
             this.DialogResult = DialogResult.OK;
         }
 
@@ -151,7 +151,7 @@ namespace Exports
         /// <summary>Until OK hands a value, closing the dialog in any way hands "".</summary>
         protected override void OnLoad(System.EventArgs e)
         {
-            ((Form1)this.Owner).CommmoditySelected = "";
+            ((Form1)this.Owner).CommoditySelected = "";
             base.OnLoad(e);
         }
     }

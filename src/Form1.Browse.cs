@@ -148,7 +148,7 @@ lblCountry.Text = "Exports to " +
                         // Capitalises only the first letter of the description and lowercases the
                         // rest. An empty description throws at Substring.
                         lblSelectedDesc.Text= lblSelectedDesc.Text.Substring(0,1)+lblSelectedDesc.Text.Substring(1).ToLower();
-                DisplayRecord("NO", datafilename , lblSelectedComm.Text.ToString().Trim(), detlrow,pPara);
+                DisplayRecord("NO", datafilename , lblSelectedComm.Text.Trim(), detlrow,pPara);
             }
             dataGridView1.Visible=false;
             fToolboxSetup("Display");
@@ -357,11 +357,11 @@ lblSelectedFile.Text="Detail File      ";
                 for (i=0; i<detlfld;i++) {
                     l++;
                    if (dataGridView1.Columns[i].Name.ToString()=="CTY_CODE") {
-                       dataGridView1.Columns[detl_struct[i,0].ToString()].DisplayIndex=l;
+                       dataGridView1.Columns[detl_struct[i,0]].DisplayIndex=l;
                        l++;
                        dataGridView1.Columns[detlfld].DisplayIndex =l;
                    } else if (dataGridView1.Columns[i].Name.ToString()=="DISTRICT") {
-                       dataGridView1.Columns[detl_struct[i,0].ToString()].DisplayIndex=l;
+                       dataGridView1.Columns[detl_struct[i,0]].DisplayIndex=l;
                        l++;
                        dataGridView1.Columns[detlfld + 1].DisplayIndex =l;
                    } else if (dataGridView1.Columns[i].Name.ToString()=="COMMODITY") {
@@ -372,7 +372,7 @@ lblSelectedFile.Text="Detail File      ";
                        l++;
                        dataGridView1.Columns[detlfld + 4].DisplayIndex =l;
                    } else {
-                       dataGridView1.Columns[detl_struct[i,0].ToString()].DisplayIndex=l;
+                       dataGridView1.Columns[detl_struct[i,0]].DisplayIndex=l;
                    }
                 }
                 dataGridView1.Refresh();
@@ -381,7 +381,7 @@ lblSelectedFile.Text="Detail File      ";
 
         private void comboCommodity_SelectionChangeCommitted(object sender, System.EventArgs e)
         {
-            if (lblSelectedFile.Text.ToString() == "Summary File") 
+            if (lblSelectedFile.Text == "Summary File") 
                 fcomboCommoditySelectChange();
             else {
                 string locater=comboArea.Text;
@@ -419,12 +419,12 @@ lblSelectedFile.Text="Detail File      ";
             Norec="NO";
             if (lblSelectedFile.Text.Substring(0,11) == "Detail File") {
                 fcomboCommodityDetailFile("NO","");
-            } else if (lblSelectedFile.Text.ToString().Substring(0,6) == "Report") {
+            } else if (lblSelectedFile.Text.Substring(0,6) == "Report") {
                 string l_comm = comboCommodity.Items[comboCommodity.SelectedIndex].ToString().Trim();
                 fDetail(l_comm, "NO");
-                if (lblSelectedFile.Text.ToString().Substring(0,6) == "Report")
+                if (lblSelectedFile.Text.Substring(0,6) == "Report")
                     fCallReport();
-            } else if (lblSelectedFile.Text.ToString() == "Summary File") {
+            } else if (lblSelectedFile.Text == "Summary File") {
                 if (comboCommodity.SelectedIndex>0)
                 {
                     // The LIKE prefix filter shows every code under the chosen heading. For
@@ -564,7 +564,7 @@ lblSelectedFile.Text="Detail File      ";
                 {
                     // Column index field is used both in p_struct and in the grid cells, so the
                     // struct order must match the grid column order.
-                    if (p_struct[field, 3].ToString() == "N") {
+                    if (p_struct[field, 3] == "N") {
                         tmp_val = 0;
                         for (int i = 0; i < dataGridView1.Rows.Count; i++)
                         {
@@ -620,7 +620,7 @@ lblSelectedFile.Text="Detail File      ";
             } else if (lblSelectedFile.Text.Substring(0,6)== "Report") {
                 // The label text is kept across fComm10ReportChanged and written back, so report
                 // mode is still detected on the next selection.
-                string tmptext=lblSelectedFile.Text.ToString();
+                string tmptext=lblSelectedFile.Text;
                 comboArea.Visible = false;
                 comboChoice.Visible = false;
                 fComm10ReportChanged("NO", l_comm);
@@ -628,7 +628,7 @@ lblSelectedFile.Text="Detail File      ";
                 menuDetailFile.Visible = false;
                 lblSelectedFile.Text = tmptext;
                 menuSearch.Visible = true;
-            } else if (lblSelectedFile.Text.ToString() == "Summary File") {
+            } else if (lblSelectedFile.Text == "Summary File") {
                 // Index 0 of combo10 is not a commodity. It clears the filter and hides the totals
                 // button.
                 if (combo10.SelectedIndex >0) {

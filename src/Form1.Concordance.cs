@@ -40,7 +40,7 @@ namespace Exports
                         // followed by a comma, so every line, header and data alike, ends with a
                         // trailing comma.
                         for (int i = 0; i < comfld; i++)
-                            sw.Write('"' + com_struct[i, 0].ToString() + '"' + ",");
+                            sw.Write('"' + com_struct[i, 0] + '"' + ",");
                         sw.Write(System.Environment.NewLine);
                         // Rows are read from dataGridView1 rather than cTable, so the output
                         // follows the grid's current view. Columns are matched to com_struct by
@@ -82,7 +82,7 @@ namespace Exports
                         for (int i = 0; i < comfld; i++)
                         {
                             string tString = com_struct[i, 2].Substring(com_struct[i, 2].IndexOf(",") + 1);
-                            sw.Write(com_struct[i, 0].ToString() + "(" + tString + ")" + ",");
+                            sw.Write(com_struct[i, 0] + "(" + tString + ")" + ",");
                         }
                         sw.Write(System.Environment.NewLine);
                         for (int i = 0; i < dataGridView1.RowCount; i++)
@@ -508,10 +508,10 @@ namespace Exports
         {
             // The placeholder text counts as empty, so setting the box back to "Enter search
             // here." clears the filter.
-            if (textBoxSearch.Text.ToString().Trim().Length > 0 && textBoxSearch.Text.ToString().Trim() != "Enter search here.")
+            if (textBoxSearch.Text.Trim().Length > 0 && textBoxSearch.Text.Trim() != "Enter search here.")
             {
                 // get the first character
-                int tI = "0123456789".IndexOf(textBoxSearch.Text.ToString().Trim().Substring(0, 1));
+                int tI = "0123456789".IndexOf(textBoxSearch.Text.Trim().Substring(0, 1));
                 // A leading digit means the user is searching by code (prefix match); anything
                 // else is treated as a description search.
                 if (tI > -1)
@@ -522,13 +522,13 @@ namespace Exports
                             fConcordCodeSelected();
                             break;
                         case "Summary File":
-                            cTable.DefaultView.RowFilter = "COMMODITY like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                            cTable.DefaultView.RowFilter = "COMMODITY like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                             break;
                         case "District File":
-                            distTable.DefaultView.RowFilter = "DISTRICT like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                            distTable.DefaultView.RowFilter = "DISTRICT like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                             break;
                         case "Country File":
-                            ctyTable.DefaultView.RowFilter = "CTY_CODE like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                            ctyTable.DefaultView.RowFilter = "CTY_CODE like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                             break;
                     }
                 }
@@ -542,13 +542,13 @@ namespace Exports
                             fConcordDescSelected();
                             break;
                         case "Summary File":
-                            cTable.DefaultView.RowFilter = "COMM_DESC like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                            cTable.DefaultView.RowFilter = "COMM_DESC like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                             break;
                         case "District File":
-                            distTable.DefaultView.RowFilter = "DIST_NAME like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                            distTable.DefaultView.RowFilter = "DIST_NAME like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                             break;
                         case "Country File":
-                            ctyTable.DefaultView.RowFilter = "CTY_NAME like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                            ctyTable.DefaultView.RowFilter = "CTY_NAME like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                             break;
                     }
                 }
@@ -598,19 +598,19 @@ namespace Exports
             switch (comboConcord.SelectedIndex)
             {
                 case 0:
-                    conTable.DefaultView.RowFilter = "COMMODITY like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "COMMODITY like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
                 case 1:
-                    conTable.DefaultView.RowFilter = "END_USE like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "END_USE like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
                 case 2:
-                    conTable.DefaultView.RowFilter = "SITC like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "SITC like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
                 case 3:
-                    conTable.DefaultView.RowFilter = "NAICS like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "NAICS like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
                 case 4:
-                    conTable.DefaultView.RowFilter = "HITECH like '" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "HITECH like '" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
             }
         }
@@ -625,25 +625,25 @@ namespace Exports
             {
                 // commodity
                 case 0:
-                    conTable.DefaultView.RowFilter = "DESCRIPTN like '%" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "DESCRIPTN like '%" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
                 // end use
                 case 1:
-                    conTable.DefaultView.RowFilter = "EUDESC like '%" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "EUDESC like '%" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
                 // sitc
                 case 2:
-                    conTable.DefaultView.RowFilter = "SITCDESC like '%" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "SITCDESC like '%" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
                 // naics
                 case 3:
-                    conTable.DefaultView.RowFilter = "NAICDESC like '%" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "NAICDESC like '%" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
                 // hitech
                 case 4:
                     // The hi-tech case filters on DESCRIPTN, the commodity description, not on the
                     // hi-tech description.
-                    conTable.DefaultView.RowFilter = "DESCRIPTN like '%" + fEscapeFilter(textBoxSearch.Text.ToString().Trim()) + "%'";
+                    conTable.DefaultView.RowFilter = "DESCRIPTN like '%" + fEscapeFilter(textBoxSearch.Text.Trim()) + "%'";
                     break;
             }
         }
@@ -731,7 +731,7 @@ namespace Exports
                 if (webBrowser1.Visible == true)
                 {
                     // Substring(0, 6) throws if the label is shorter than six characters.
-                    if (lblSelectedFile.Text.ToString().Substring(0, 6) == "Report")
+                    if (lblSelectedFile.Text.Substring(0, 6) == "Report")
                         sdlgFile.Filter = "Text files (*.html)|*.html|Excel File (*.csv)|*.csv|All files|*.*";
                     else
                         sdlgFile.Filter = "Text files (*.html)|*.html|All files|*.*";

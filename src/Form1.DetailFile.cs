@@ -27,7 +27,7 @@ namespace Exports
             int intfldlen;
 
             string strDBFName = mycdrom.Driveletter + "REF\\";
-            string strDBFNewName = strDBFName.Substring(0, strDBFName.Length) + "EXP_DETL";
+            string strDBFNewName = strDBFName + "EXP_DETL";
 
             CodeBase.Code4 cb = new CodeBase.Code4();
             cb.autoOpen = 0;
@@ -40,7 +40,7 @@ namespace Exports
                 if (strdidSearch == "NO")
                     strCodeId = comboCommodity.Items[comboCommodity.SelectedIndex].ToString().Substring(0, 10).Trim();
                 else
-                    strCodeId = m_commoditySelected.ToString().Substring(0, 10).Trim();
+                    strCodeId = m_commoditySelected.Substring(0, 10).Trim();
 
                 // A trimmed code of fewer than 10 characters becomes a prefix search.
                 int intcommlen = strCodeId.Length;
@@ -87,7 +87,7 @@ namespace Exports
 
                     byte[] bDetl = new byte[324];
 
-                    strDBFNewName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "EXP_DETL";
+                    strDBFNewName = mycdrom.Driveletter + "EXP_DETL";
                     FileInfo fileDetl = new FileInfo(strDBFNewName + ".TXT");
 
                     FileStream fsDetl = fileDetl.OpenRead();
@@ -128,8 +128,8 @@ namespace Exports
                         // up to no more than 324.
                         for (int fld = 0; fld < detlfld; fld++)
                         {
-                            intfldlen = Convert.ToInt32(detl_struct[fld, 1].ToString());
-                            dr[fld] = strline.Substring(intPos, intfldlen).ToString();
+                            intfldlen = Convert.ToInt32(detl_struct[fld, 1]);
+                            dr[fld] = strline.Substring(intPos, intfldlen);
                             intPos = intPos + intfldlen;
                         }
 
@@ -167,7 +167,7 @@ namespace Exports
                         dataGridView1.DataSource = dTable;
                         dataGridView1.Refresh();
                         fGridViewColumn();
-                        lblCountry.Text = lblTotal.Text.ToString();
+                        lblCountry.Text = lblTotal.Text;
                         menuDetailFile.Visible = false;
                         menuSummaryFile.Visible = true;
                         HideStatusIndicators();
@@ -219,7 +219,7 @@ namespace Exports
             string strline = "";
 
             string strDBFName = mycdrom.Driveletter + "REF\\";
-            string strDBFNewName = strDBFName.Substring(0, strDBFName.Length) + "EXP_DETL";
+            string strDBFNewName = strDBFName + "EXP_DETL";
 
             int intfldlen;
 
@@ -235,7 +235,7 @@ namespace Exports
                 if (strdidSearch == "NO")
                     strCodeId = comboCommodity.Items[comboCommodity.SelectedIndex].ToString().Substring(0, 10).Trim();
                 else
-                    strCodeId = m_commoditySelected.ToString().Substring(0, 10).Trim();
+                    strCodeId = m_commoditySelected.Substring(0, 10).Trim();
 
                 int intcommlen = strCodeId.Length;
 
@@ -272,7 +272,7 @@ namespace Exports
 
                     byte[] bDetl = new byte[324];
 
-                    strDBFNewName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "EXP_DETL";
+                    strDBFNewName = mycdrom.Driveletter + "EXP_DETL";
                     FileInfo fileDetl = new FileInfo(strDBFNewName + ".TXT");
 
                     FileStream fsDetl = fileDetl.OpenRead();
@@ -303,8 +303,8 @@ namespace Exports
                         intPos = 0;
                         for (int fld = 0; fld < detlfld; fld++)
                         {
-                            intfldlen = Convert.ToInt32(detl_struct[fld, 1].ToString());
-                            dr[fld] = strline.Substring(intPos, intfldlen).ToString();
+                            intfldlen = Convert.ToInt32(detl_struct[fld, 1]);
+                            dr[fld] = strline.Substring(intPos, intfldlen);
                             intPos = intPos + intfldlen;
                         }
 
@@ -333,7 +333,7 @@ namespace Exports
                         dataGridView1.DataSource = dTable;
                         dataGridView1.Refresh();
                         fGridViewColumn();
-                        lblCountry.Text = lblTotal.Text.ToString();
+                        lblCountry.Text = lblTotal.Text;
                     }
 
                     HideStatusIndicators();
@@ -404,7 +404,7 @@ namespace Exports
             int intfldlen;
 
             string strDBFName = mycdrom.Driveletter + "REF\\";
-            string strDBFNewName = strDBFName.Substring(0, strDBFName.Length) + "EXP_DETL";
+            string strDBFNewName = strDBFName + "EXP_DETL";
 
             CodeBase.Code4 cb = new CodeBase.Code4();
             cb.autoOpen = 0;
@@ -446,7 +446,7 @@ namespace Exports
                 cb.closeAll();
 
 
-                strDBFNewName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "EXP_DETL";
+                strDBFNewName = mycdrom.Driveletter + "EXP_DETL";
                 file = new FileInfo(strDBFNewName + ".TXT");
                 fs2 = file.OpenRead();
                 // The text file is read directly from the first group "1" record, and consecutive
@@ -480,8 +480,8 @@ namespace Exports
                             intPos = 0;
                             for (int i = 0; i < detlfld; i++)
                             {
-                                intfldlen = Convert.ToInt32(detl_struct[i, 1].ToString());
-                                dr[i] = strline.Substring(intPos, intfldlen).ToString();
+                                intfldlen = Convert.ToInt32(detl_struct[i, 1]);
+                                dr[i] = strline.Substring(intPos, intfldlen);
                                 intPos = intPos + intfldlen;
                             }
 
@@ -613,7 +613,7 @@ namespace Exports
             string strEXPID = "";
 
             string strDBFName = mycdrom.Driveletter + "REF\\";
-            string strDBFNewName = strDBFName.Substring(0, strDBFName.Length) + "EXP_DETL";
+            string strDBFNewName = strDBFName + "EXP_DETL";
 
             pCode = pComm;
 
@@ -684,7 +684,7 @@ namespace Exports
                 lc2 = data.seek(sKey2 + pCode);
                 intRecPos2 = data.recNo();
 
-                strDBFNewName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "EXP_DETL";
+                strDBFNewName = mycdrom.Driveletter + "EXP_DETL";
 
                 file = new FileInfo(strDBFNewName + ".TXT");
                 fs = file.OpenRead();
@@ -701,7 +701,7 @@ namespace Exports
                 {
                     for (int i = 0; i < detlfld; i++)
                     {
-                        myStreamWriter.Write("\"" + detl_struct[i, 0].ToString() + "\"" + ",");
+                        myStreamWriter.Write("\"" + detl_struct[i, 0] + "\"" + ",");
                         // The extra header names follow their base column, matching the order in
                         // which each data row writes the lookup values.
                         if (detl_struct[i, 0] == "COMMODITY")
@@ -731,7 +731,7 @@ namespace Exports
                         // The part after the comma becomes the width in the header, for example
                         // "COMMODITY(10)".
                         xc = detl_struct[i, 2].Substring(detl_struct[i, 2].IndexOf(",") + 1);
-                        myStreamWriter.Write(detl_struct[i, 0].ToString() + "(" + xc + ")" + ",");
+                        myStreamWriter.Write(detl_struct[i, 0] + "(" + xc + ")" + ",");
                         if (detl_struct[i, 0] == "COMMODITY")
                         {
                             myStreamWriter.Write("COMM_DESC(50)" + ",");
@@ -779,14 +779,14 @@ namespace Exports
 
                             for (int i = 0; i < detlfld; i++)
                             {
-                                intfldlen = Convert.ToInt32(detl_struct[i, 1].ToString());
-                                strdistcty = strline.Substring(intPos, intfldlen).ToString();
+                                intfldlen = Convert.ToInt32(detl_struct[i, 1]);
+                                strdistcty = strline.Substring(intPos, intfldlen);
 
                                 if (pCSVTXT == 1)
                                 {
                                     // Type "C" fields are quoted in CSV. Other types are written
                                     // as bare trimmed values.
-                                    if (detl_struct[i, 3].ToString() == "C")
+                                    if (detl_struct[i, 3] == "C")
                                     {
                                         if (detl_struct[i, 0] == "COMMODITY")
                                         {

@@ -32,7 +32,7 @@ namespace Exports
             // The file name takes the last three digits of 1000 + filecounter, so a counter of 7
             // gives "1007" and then CDEX_007.html, and a counter of 42 gives CDEX_042.html. Names
             // repeat once the counter passes 999, because 1007 gives "2007" and then "007" again.
-            pfile = path+"CDEX_" + (Convert.ToInt32(1000 + filecounter)).ToString().Substring(1, 3) + ".html";
+            pfile = path+"CDEX_" + (1000 + filecounter).ToString().Substring(1, 3) + ".html";
             StreamWriter sw = System.IO.File.CreateText(pfile);
             intIndex = dataGridView1.CurrentRow.Index;
             webBrowser1.Refresh();
@@ -46,7 +46,7 @@ namespace Exports
             // fGetMonth turns the MONTH value into the name shown in the month column heading.
             string lMonYear = fGetMonth(lTemp[0]["MONTH"].ToString()) + " " + lTemp[0]["YEAR"].ToString();
             sw.WriteLine("</font><table width=900 border=1>");
-            sw.WriteLine("<tr><td width=200></td><th width=350 id='M'>" + lMonYear.ToString() + "</th><th width=350 id='Y'>Year to date</th></tr>");
+            sw.WriteLine("<tr><td width=200></td><th width=350 id='M'>" + lMonYear + "</th><th width=350 id='Y'>Year to date</th></tr>");
 
             // Every figure goes through Convert.ToInt64, so a DBNull or non-numeric cell throws
             // before the page is finished. The group pattern puts in commas and keeps one digit,
@@ -114,7 +114,7 @@ namespace Exports
             string path = TempDirectory().Trim();
             // This uses the same naming rule as the CTY/DIST page, and both methods share
             // filecounter, so the two kinds of page draw from one sequence of CDEX_nnn.html names.
-            pfile = path+"CDEX_" + (Convert.ToInt32(1000 + filecounter)).ToString().Substring(1, 3) + ".html";
+            pfile = path+"CDEX_" + (1000 + filecounter).ToString().Substring(1, 3) + ".html";
             StreamWriter sw = System.IO.File.CreateText(pfile);
             intIndex = dataGridView1.CurrentRow.Index;
             string strCommodity = "";
@@ -164,7 +164,7 @@ namespace Exports
             if (namefile == "CTY" || namefile == "DIST")
             {
                 sw.Write(fGetMonth(lTemp[0]["MONTH"].ToString()) + " " + lTemp[0]["YEAR"].ToString()
-                                    + "  " + lblCountry.Text.ToString());
+                                    + "  " + lblCountry.Text);
             }
             if (namefile != "CTY" && namefile != "DIST")
             {
@@ -207,7 +207,7 @@ namespace Exports
             sw.WriteLine("<font size=1><table width=900 border=1>");
             // The month and year-to-date headings each span two columns, matching the domestic and
             // foreign sub-headings on the next line.
-            sw.WriteLine("<tr><td width=200></td><th width=350 id='M' colspan=2>" + lMonYear.ToString() + "</th><th width=350 id='Y' colspan=2>Year to date</th></tr>");
+            sw.WriteLine("<tr><td width=200></td><th width=350 id='M' colspan=2>" + lMonYear + "</th><th width=350 id='Y' colspan=2>Year to date</th></tr>");
             sw.WriteLine("<tr><td width=200></td><th id='DM'>Domestic Exports</th><th id='FM'>Foreign Exports</th><th id='DY'>Domestic Exports</th><th id='FY'>Foreign Exports</th></tr>");
             // Two rows mean both halves are present. Row 0 fills the Domestic Exports columns and
             // row 1 fills the Foreign Exports columns, so the order of the rows in lTemp decides

@@ -53,7 +53,7 @@ namespace Exports
             // sum is "2000" and the suffix becomes "000". The name then repeats earlier ones, and
             // CreateText overwrites that file.
             filename = ttemp + "CDEX_" +
-                Convert.ToInt32(1000 + filecounter).ToString().Substring(1, 3) + ".html";
+                (1000 + filecounter).ToString().Substring(1, 3) + ".html";
 
 
             StreamWriter writer = File.CreateText(filename);
@@ -98,7 +98,7 @@ namespace Exports
                 com6 = combo10.Items[combo10.SelectedIndex].ToString();
            
                 System.Data.DataRow[] foundRows;
-                foundRows = cTable.Select("COMMODITY='" + com6.ToString().Substring(0, 10) + "'");
+                foundRows = cTable.Select("COMMODITY='" + com6.Substring(0, 10) + "'");
                 // This assumes the commodity key exists in cTable. An empty match makes
                 // foundRows[0] throw before any table is written.
                 unit1 = foundRows[0]["UNIT_QY1"].ToString();
@@ -620,7 +620,7 @@ namespace Exports
                 {
                     // detl_struct[i, 3] marks a column as numeric ("N"). Only those columns are
                     // summed.
-                    if (detl_struct[i, 3].ToString() == "N")  // Find N numeric or T Text 
+                    if (detl_struct[i, 3] == "N")  // Find N numeric or T Text 
                     {
                         iTorT = 0;
                         for (int y = 0; y < TotalRow; y++)

@@ -41,7 +41,7 @@ namespace Exports
             string commDesc;
             // The label must be at least six characters long, or Substring throws. Report mode is
             // recognised by the "Report" prefix set in menuReport_Click.
-            if (lblSelectedFile.Text.ToString().Substring(0, 6) == "Report") 
+            if (lblSelectedFile.Text.Substring(0, 6) == "Report") 
                 txtDocument.Text = combo10.Items[combo10.SelectedIndex].ToString() + System.Environment.NewLine;
             else
             {
@@ -56,7 +56,7 @@ namespace Exports
             if (Unit2.Trim() != "")  Unit2 ="  Unit 2 - " + fgetUnit(Unit2);
             txtDocument.Text = txtDocument.Text + "U.S. Exports Of Merchandise" + System.Environment.NewLine;
             txtDocument.Text = txtDocument.Text + "Report IM145" + System.Environment.NewLine;
-            txtDocument.Text = txtDocument.Text + lblSummCom.Text.ToString() + System.Environment.NewLine;
+            txtDocument.Text = txtDocument.Text + lblSummCom.Text + System.Environment.NewLine;
             txtDocument.Text = txtDocument.Text + "Unit 1 - " + fgetUnit(Unit1) + Unit2 + System.Environment.NewLine;
 
             // parentC is the current grid row's commodity code. Codes shorter than 10 characters
@@ -194,7 +194,7 @@ namespace Exports
             
             // The whole report is built in txtDocument first and written to the stream in one
             // call.
-            myStreamWriter.Write(txtDocument.Text.ToString());
+            myStreamWriter.Write(txtDocument.Text);
 
             
 
@@ -208,19 +208,19 @@ namespace Exports
         {
             // The label text picks the source table. Any label other than the three listed falls
             // through to the detail table dTable.
-            if (lblSelectedFile.Text.ToString() == "Summary File")
+            if (lblSelectedFile.Text == "Summary File")
             {
                 SelectedFile = this.cTable;
             }
             else
             {
-                if (lblSelectedFile.Text.ToString() == "Country File")
+                if (lblSelectedFile.Text == "Country File")
                 {
                     SelectedFile = this.ctyTable;
                 }
                 else
                 {
-                    if (lblSelectedFile.Text.ToString() == "District File")
+                    if (lblSelectedFile.Text == "District File")
                     {
                         SelectedFile = this.distTable;
                     }
@@ -245,11 +245,11 @@ namespace Exports
                 // line ends with a trailing comma.
                 for (i = 0; i < SelectedFile.Columns.Count; i++)
                 {
-                    txtDocument.Text = txtDocument.Text + SelectedFile.Columns[i].ColumnName.ToString() + ',';
+                    txtDocument.Text = txtDocument.Text + SelectedFile.Columns[i].ColumnName + ',';
                 }
 
                 txtDocument.Text = txtDocument.Text + System.Environment.NewLine;
-                myStreamWriter.Write(txtDocument.Text.ToString());
+                myStreamWriter.Write(txtDocument.Text);
 
                 // Cells are read from the grid by position, so the grid's column order must match
                 // SelectedFile's column order.
@@ -274,7 +274,7 @@ namespace Exports
                         }
                     }
                     txtDocument.Text = txtDocument.Text + dataGridView1.Rows[j].Cells[i].Value.ToString() + System.Environment.NewLine;
-                    myStreamWriter.Write(txtDocument.Text.ToString());
+                    myStreamWriter.Write(txtDocument.Text);
                 }
 
             }
@@ -284,18 +284,18 @@ namespace Exports
             {
                 txtDocument.Refresh();
                 txtDocument.Clear();
-                string SelectedFile1 = lblSelectedFile.Text.ToString();
+                string SelectedFile1 = lblSelectedFile.Text;
                 string ImpHead = "";
 
                 txtDocument.Text = "<html><head><title>U.S. Exports of Merchandise</title></head>" + System.Environment.NewLine;
-                myStreamWriter.Write(txtDocument.Text.ToString());
+                myStreamWriter.Write(txtDocument.Text);
                 txtDocument.Text = "<body bgcolor=white text=000000 link=0000ff alink=ff0000 vlink=800080>";
 
-                txtDocument.Text = txtDocument.Text + "<body><b>" + this.Text.ToString() + System.Environment.NewLine;
+                txtDocument.Text = txtDocument.Text + "<body><b>" + this.Text + System.Environment.NewLine;
                 txtDocument.Text = txtDocument.Text + "<br>" + SelectedFile1 + " - " + lblSelectedComm.Text + "<br></b>" + System.Environment.NewLine;
 
                 txtDocument.Text = txtDocument.Text + "<table length=70% width=60% border=1><tr align=right>" + System.Environment.NewLine;
-                myStreamWriter.Write(txtDocument.Text.ToString());
+                myStreamWriter.Write(txtDocument.Text);
                 txtDocument.Text = "";
 
                 // The table's column names become the first, header row of the HTML table.
@@ -305,14 +305,14 @@ namespace Exports
                 }
                 ImpHead = ImpHead + "</tr>";
                 txtDocument.Text = txtDocument.Text + ImpHead + System.Environment.NewLine;
-                myStreamWriter.Write(txtDocument.Text.ToString());
+                myStreamWriter.Write(txtDocument.Text);
 
                 for (int j = 0; j < dataGridView1.RowCount; j++)
                 {
                     // The row's opening tag is written here, and the text is emptied for its
                     // cells.
                     txtDocument.Text = "<tr align=right>";
-                    myStreamWriter.Write(txtDocument.Text.ToString());
+                    myStreamWriter.Write(txtDocument.Text);
                     txtDocument.Text = "";
                     for (i = 0; i < SelectedFile.Columns.Count; i++)
                     {
@@ -323,10 +323,10 @@ namespace Exports
 
                     }
                     txtDocument.Text = txtDocument.Text + "</tr>" + System.Environment.NewLine;
-                    myStreamWriter.Write(txtDocument.Text.ToString());
+                    myStreamWriter.Write(txtDocument.Text);
                 }
                 txtDocument.Text = "</table></body></html>" + System.Environment.NewLine;
-                myStreamWriter.Write(txtDocument.Text.ToString());
+                myStreamWriter.Write(txtDocument.Text);
             }
             // SAVE AS TXT
             if (sdlgFile.FilterIndex == 3)
@@ -337,11 +337,11 @@ namespace Exports
 
                 for (i = 0; i < SelectedFile.Columns.Count; i++)
                 {
-                    txtDocument.Text = txtDocument.Text + SelectedFile.Columns[i].ColumnName.ToString() + ',';
+                    txtDocument.Text = txtDocument.Text + SelectedFile.Columns[i].ColumnName + ',';
                 }
 
                 txtDocument.Text = txtDocument.Text + System.Environment.NewLine;
-                myStreamWriter.Write(txtDocument.Text.ToString());
+                myStreamWriter.Write(txtDocument.Text);
 
                 for (int j = 0; j < this.dataGridView1.RowCount; j++)
                 {
@@ -360,10 +360,10 @@ namespace Exports
                             txtDocument.Text = txtDocument.Text + dataGridView1.Rows[j].Cells[i].Value.ToString() + ",";
                         }
                     }
-                    myStreamWriter.Write(txtDocument.Text.ToString());
+                    myStreamWriter.Write(txtDocument.Text);
                     txtDocument.Text = dataGridView1.Rows[j].Cells[i].Value.ToString();
                     txtDocument.Text = txtDocument.Text + System.Environment.NewLine;
-                    myStreamWriter.Write(txtDocument.Text.ToString());
+                    myStreamWriter.Write(txtDocument.Text);
                 }
 
             }
@@ -378,18 +378,18 @@ namespace Exports
 
                 txtDocument.Text = txtDocument.Text + "<!-- Edited with XML Spy v4.2 -->" + System.Environment.NewLine;
                 txtDocument.Text = txtDocument.Text + "<Records>" + System.Environment.NewLine;
-                myStreamWriter.Write(txtDocument.Text.ToString());
+                myStreamWriter.Write(txtDocument.Text);
 
                 // The name of column 1 becomes the element that wraps each record. That is why
                 // column 1 is skipped among the inner elements.
-                string Column = SelectedFile.Columns[1].ColumnName.ToString();
+                string Column = SelectedFile.Columns[1].ColumnName;
 
                 for (int j = 0; j < dataGridView1.Rows.Count; j++)
                 {
                     // The opening tag carries column 1's value as its text before the child
                     // elements.
                     txtDocument.Text = "<" + Column + ">" + dataGridView1.Rows[j].Cells[Column].Value.ToString() + System.Environment.NewLine;
-                    myStreamWriter.Write(txtDocument.Text.ToString());
+                    myStreamWriter.Write(txtDocument.Text);
 
                     txtDocument.Text = "";
                     for (i = 0; i < SelectedFile.Columns.Count; i++)
@@ -398,23 +398,23 @@ namespace Exports
                         // other columns are written bare.
                         if (i == 2)
                         {
-                            column = SelectedFile.Columns[i].ColumnName.ToString();
+                            column = SelectedFile.Columns[i].ColumnName;
                             txtDocument.Text = txtDocument.Text + "   " + "<" + column + ">" + '"' + dataGridView1.Rows[j].Cells[i].Value.ToString() + '"' + "</" + column + ">" + System.Environment.NewLine;
                         }
 
                         if ((i != 1) && (i != 2))
                         {
-                            column = SelectedFile.Columns[i].ColumnName.ToString();
+                            column = SelectedFile.Columns[i].ColumnName;
                             txtDocument.Text = txtDocument.Text + "   " + "<" + column + ">" + dataGridView1.Rows[j].Cells[i].Value.ToString() + "</" + column + ">" + System.Environment.NewLine;
                         }
                     }
 
                     txtDocument.Text = txtDocument.Text + "</" + Column + ">" + System.Environment.NewLine;
-                    myStreamWriter.Write(txtDocument.Text.ToString());
+                    myStreamWriter.Write(txtDocument.Text);
                 }
 
                 txtDocument.Text = "</Records>" + System.Environment.NewLine;
-                myStreamWriter.Write(txtDocument.Text.ToString());
+                myStreamWriter.Write(txtDocument.Text);
             }
 
         }
@@ -434,7 +434,7 @@ namespace Exports
             if (lblSelectedFile.Text != "Concordance File")
             {
                 bool flag = true;
-                if (lblSelectedFile.Text.ToString().Trim() == "Detail File")
+                if (lblSelectedFile.Text.Trim() == "Detail File")
                 {
                     if (comboChoice.SelectedIndex == 0)
                         frmSearch = new Form2(aCommodity, "Detail", comboChoice.SelectedIndex, "");
@@ -455,7 +455,7 @@ namespace Exports
                 }
                 else
                 {
-                    if (lblSelectedFile.Text.ToString().Substring(0, 6) == "Report")
+                    if (lblSelectedFile.Text.Substring(0, 6) == "Report")
                         frmSearch = new Form2(aCommodity, "Detail", comboChoice.SelectedIndex, "");
                     else
                     {
@@ -473,7 +473,7 @@ namespace Exports
 
                     // An empty selection means the search was cancelled or nothing was picked, and
                     // the current view is left as it is.
-                    if (m_commoditySelected.ToString().Trim().Length > 0)
+                    if (m_commoditySelected.Trim().Length > 0)
                     {
                         if (lblSelectedFile.Text == "Summary File")
                         {
@@ -483,7 +483,7 @@ namespace Exports
                             comboCommodity.SelectedIndex = comboCommodity.FindString(comm);
                             // A prefix LIKE filter, so a shorter code also shows every longer code
                             // that starts with it.
-                            cTable.DefaultView.RowFilter = "COMMODITY like '" + m_commoditySelected.ToString().Substring(0, 10).Trim() + "%'";
+                            cTable.DefaultView.RowFilter = "COMMODITY like '" + m_commoditySelected.Substring(0, 10).Trim() + "%'";
 
                             if (this.dataGridView1.Visible == false) fDispTotal("YES");
 
@@ -502,7 +502,7 @@ namespace Exports
                         {
                             // The detail label is padded with spaces, so only its first 11
                             // characters are compared.
-                            if (lblSelectedFile.Text.ToString().Substring(0, 11) == "Detail File")
+                            if (lblSelectedFile.Text.Substring(0, 11) == "Detail File")
                             {
                                 if (comboChoice.SelectedIndex > 0)
                                 {
@@ -511,7 +511,7 @@ namespace Exports
                                         aUcommodity.Sort();
                                         comboCommodity.SelectedIndex = aUcommodity.IndexOf(m_commoditySelected);
                                     }
-                                    fcomboCommodityDetailFile("YES", m_commoditySelected.ToString().Substring(0, 10));
+                                    fcomboCommodityDetailFile("YES", m_commoditySelected.Substring(0, 10));
                                 }
                                 else
                                 {
@@ -522,7 +522,7 @@ namespace Exports
                                 }
                             }
                             else
-                                if (lblSelectedFile.Text.ToString().Substring(0, 6) == "Report")
+                                if (lblSelectedFile.Text.Substring(0, 6) == "Report")
                                 {
                                     combo10.SelectedIndex = aCommodity.IndexOf(m_commoditySelected);
                                     fComm10ReportChanged("YES", "");

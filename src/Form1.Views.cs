@@ -384,7 +384,7 @@ namespace Exports
         { System.Collections.ArrayList aNo_List = new System.Collections.ArrayList();
             System.IO.StreamReader sr=null;
             string fn = mycdrom.Driveletter + "REF\\";
-            string fn1 = fn.Substring(0, fn.Length) + "EXP_DETL";
+            string fn1 = fn + "EXP_DETL";
             // Area items are built as "NAME (CODE)", so the code starts right after the last "(".
             // Country codes are read as 4 characters and district codes as 2; for example, "Name
             // (1234)" gives "1234".
@@ -547,8 +547,8 @@ namespace Exports
         private void menuItem6_Click(object sender, System.EventArgs e)
         {  frmDwnLoad = new Form4(ctyTable, distTable);
             frmDwnLoad.ShowDialog(this);
-            if (m_AreaSelected.ToString().Trim().Length > 0)
-            { int j = m_AreaSelected.ToString().LastIndexOf("(");
+            if (m_AreaSelected.Trim().Length > 0)
+            { int j = m_AreaSelected.LastIndexOf("(");
                 string pCode = m_AreaSelected.Substring(j + 1);
                 pCode = pCode.Substring(0, pCode.IndexOf(")"));
                 fAllCommForArea(pCode);
@@ -579,7 +579,7 @@ namespace Exports
                 // string literals.
                 pDatarow = dTable.Select("COMMODITY='" + dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString() +
                                             "' and CTY_NAME='" + pSel1.Replace("'", "''") + "' and DIST_NAME='" + pSel2.Replace("'", "''") + "'");
-                DisplayRecord("NO", datafilename, lblSelectedComm.Text.ToString().Trim(), pDatarow, "Grid");
+                DisplayRecord("NO", datafilename, lblSelectedComm.Text.Trim(), pDatarow, "Grid");
             }
             else if (comboCTYDIST.DataSource == ctyTable)
             { detailOn = "CTY";

@@ -179,13 +179,13 @@ namespace Exports
 				frmDataPath = new Form3();       
 				frmDataPath.ShowDialog(this);
 				frmDataPath.Close();
-				mycdrom.Driveletter =m_PathSelected.ToString();
+				mycdrom.Driveletter =m_PathSelected;
 				
 				// This repeats until Form3 returns a non-empty PathSelected or the user chooses to
 				// quit. A chosen path is used exactly as given, so it has to end in a separator.
 				while(openFile=="true")
 				{
-					if (m_PathSelected.ToString()=="")
+					if (m_PathSelected=="")
 					{
 						DialogResult result =   MessageBox.Show ("Do you want to quit?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
 						if(result==DialogResult.Yes)
@@ -201,7 +201,7 @@ namespace Exports
 						{
 							frmDataPath = new Form3();       
 							frmDataPath.ShowDialog(this);
-							mycdrom.Driveletter =m_PathSelected.ToString();
+							mycdrom.Driveletter =m_PathSelected;
 							frmDataPath.Dispose();
 					
 						}
@@ -217,13 +217,13 @@ namespace Exports
 				try
 				{
 					string mfilename,mline;
-					mfilename= mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) + "EXP_COMM.TXT" ;
+					mfilename= mycdrom.Driveletter + "EXP_COMM.TXT" ;
 					myStreamReader = System.IO.File.OpenText(mfilename);
 					mline = myStreamReader.ReadLine();
 					// The first record holds the year in columns 67-70 and the month in columns
 					// 71-72. A line that is too short throws, and the catch then clears the title.
 					this.Text = "U.S. Exports of Merchandise - " + fGetMonth(mline.Substring(71,2)) + " " + mline.Substring(67,4);
-					mycapture = "Loading " + this.Text.ToString() + " data. Please stand by...";
+					mycapture = "Loading " + this.Text + " data. Please stand by...";
 					ShowStatusIndicators(mycapture);
 				}
 				catch
@@ -350,15 +350,15 @@ namespace Exports
 			while(eofstate)
 			{	
 				if (myStreamReader.Peek() < 0) eofstate = false;
-				mfldnames = mfields.Substring(0,10).ToString().Trim();
+				mfldnames = mfields.Substring(0,10).Trim();
 			   tmp_struct[stFld,0]=mfldnames;
-				endstr = mfields.Substring(12,3).ToString().Trim();
+				endstr = mfields.Substring(12,3).Trim();
 				totLen = totLen + System.Convert.ToInt32(endstr);
 				tmp_struct[stFld,1] = endstr;
 				// Offsets run from zero and build up by width: widths 10, 3, 15 give "0,10",
 				// "10,3", "13,15", and mtotlen ends as 28.
 				tmp_struct[stFld,2] = txtPos.ToString() + "," + endstr ;
-				tmp_struct[stFld,3] = mfields.Substring(10,1).ToString().Trim();
+				tmp_struct[stFld,3] = mfields.Substring(10,1).Trim();
 				txtPos =  txtPos + System.Convert.ToInt32(endstr);
 				stFld++;
 				mfields = myStreamReader.ReadLine();
@@ -374,9 +374,9 @@ namespace Exports
 		/// </summary>
 		private void fLoadHSDESC()
 		{
-			System.Data.DataColumn c0 = new DataColumn(@"COMMODITY", System.Type.GetType(@"System.String"));
+			System.Data.DataColumn c0 = new DataColumn(@"COMMODITY", typeof(string));
 			HSTable.Columns.Add(c0);	
-			System.Data.DataColumn c1 = new DataColumn(@"DESCRIPTN", System.Type.GetType(@"System.String"));
+			System.Data.DataColumn c1 = new DataColumn(@"DESCRIPTN", typeof(string));
 			HSTable.Columns.Add(c1);	
 
 
@@ -396,7 +396,7 @@ namespace Exports
 			{
 				pRow2 = HSTable.NewRow();
 
-				mCommodity = mline.Substring(0,6).ToString().Trim();
+				mCommodity = mline.Substring(0,6).Trim();
 				// The code is padded and then cut to 12 characters, so the description in each
 				// combo entry starts at the same column. For example "010121" becomes "010121"
 				// followed by 6 spaces.
@@ -413,7 +413,7 @@ namespace Exports
 			}
 			 pRow2 = HSTable.NewRow();
 
-			 mCommodity = mline.Substring(0,6).ToString().Trim();
+			 mCommodity = mline.Substring(0,6).Trim();
 			mCommodity  = mCommodity.TrimStart() + "                         ";
 			mCommodity = mCommodity.Substring(0,12);
 			pRow2[0] = mCommodity;
@@ -443,7 +443,7 @@ namespace Exports
 			for (int i=0; i < ctyfld ; i++)
 			{
 				mfieldname  = this.cty_struct[i,0];
-				c0 = new DataColumn(mfieldname, System.Type.GetType(@"System.String"));
+				c0 = new DataColumn(mfieldname, typeof(string));
 				ctyTable.Columns.Add(c0);	
 			}
 
@@ -452,7 +452,7 @@ namespace Exports
 			try
 			{
 				string mfieldname2,mline;
-				mfieldname2 = mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) + "EXP_CTY.TXT";
+				mfieldname2 = mycdrom.Driveletter + "EXP_CTY.TXT";
 				myStreamReader3 = System.IO.File.OpenText(mfieldname2);
 				mline = myStreamReader3.ReadLine();
 				ctyTable = fLoadData(ctyTable,myStreamReader3,mline,cty_struct,ctyfld);
@@ -509,7 +509,7 @@ namespace Exports
 			for (int i=0; i < distfld ; i++)
 			{
 				mfieldname  = this.dist_struct[i,0];
-				System.Data.DataColumn c0 = new DataColumn(mfieldname, System.Type.GetType(@"System.String"));
+				System.Data.DataColumn c0 = new DataColumn(mfieldname, typeof(string));
 				distTable.Columns.Add(c0);	
 			}
 
@@ -519,7 +519,7 @@ namespace Exports
 			{
 				string mfieldname2;
 				
-				mfieldname2 = mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) + "EXP_DIST.TXT";
+				mfieldname2 = mycdrom.Driveletter + "EXP_DIST.TXT";
 				myStreamReader = System.IO.File.OpenText(mfieldname2);
 				mline = myStreamReader.ReadLine();
 				distTable = fLoadData(distTable,myStreamReader,mline,dist_struct,distfld);
@@ -553,30 +553,30 @@ namespace Exports
 			
 			System.IO.StreamReader myStreamReader=null;	
 			string mfieldname;
-			string mfilename = mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) + "EXP_COMM.TXT";
+			string mfilename = mycdrom.Driveletter + "EXP_COMM.TXT";
 			string mline;
 			
 			for (int i=0;i < detlfld;i++)
 			{
 				mfieldname  = this.detl_struct[i,0];
-				System.Data.DataColumn c0 = new DataColumn(mfieldname, System.Type.GetType(@"System.String"));
+				System.Data.DataColumn c0 = new DataColumn(mfieldname, typeof(string));
 				dTable.Columns.Add(c0);	
 			}
-			System.Data.DataColumn c1 = new DataColumn ("CTY_NAME",System.Type.GetType(@"System.String"));
+			System.Data.DataColumn c1 = new DataColumn ("CTY_NAME",typeof(string));
 			dTable.Columns.Add(c1);	
-			System.Data.DataColumn c2= new DataColumn ("DIST_NAME",System.Type.GetType(@"System.String"));
+			System.Data.DataColumn c2= new DataColumn ("DIST_NAME",typeof(string));
 			dTable.Columns.Add(c2);	
-			System.Data.DataColumn c3 = new DataColumn("COMM_DESC",System.Type.GetType(@"System.String"));
+			System.Data.DataColumn c3 = new DataColumn("COMM_DESC",typeof(string));
 			dTable.Columns.Add(c3);	
-			System.Data.DataColumn c4 = new DataColumn("UNIT_QY1",System.Type.GetType(@"System.String"));
+			System.Data.DataColumn c4 = new DataColumn("UNIT_QY1",typeof(string));
 			dTable.Columns.Add(c4);	
-			System.Data.DataColumn c5 = new DataColumn("UNIT_QY2",System.Type.GetType(@"System.String"));
+			System.Data.DataColumn c5 = new DataColumn("UNIT_QY2",typeof(string));
 			dTable.Columns.Add(c5);	
 
 			for (int i=0;i < comfld;i++)
 			{
 				mfieldname  = this.com_struct[i,0];
-				System.Data.DataColumn c = new DataColumn(mfieldname, System.Type.GetType(@"System.String"));
+				System.Data.DataColumn c = new DataColumn(mfieldname, typeof(string));
 				cTable.Columns.Add(c);			
 			}
 			
@@ -630,10 +630,10 @@ namespace Exports
 				ppRow = pTable.NewRow();
 				for (int i=0;i < nofield;i++)
 				{
-					endpos = System.Convert.ToInt32(p_struct[i,1].ToString() );
-					pRow[i] = pString.Substring(startpos,endpos).ToString() ;
+					endpos = System.Convert.ToInt32(p_struct[i,1] );
+					pRow[i] = pString.Substring(startpos,endpos) ;
 					// Only COMM_DESC is trimmed, here and for the last row after the loop.
-					if (p_struct[i,0].ToString() == "COMM_DESC")
+					if (p_struct[i,0] == "COMM_DESC")
 						pRow[i] = pRow[i].ToString().Trim();
 					startpos =  startpos + endpos;
 				}
@@ -647,9 +647,9 @@ namespace Exports
 			// ppRow is created but never added.
 			for (int i=0;i < nofield;i++)
 			{
-				endpos = System.Convert.ToInt32(p_struct[i,1].ToString() );
-				pRow[i] = pString.Substring(startpos,endpos).ToString() ;
-				if (p_struct[i,0].ToString() == "COMM_DESC")
+				endpos = System.Convert.ToInt32(p_struct[i,1] );
+				pRow[i] = pString.Substring(startpos,endpos) ;
+				if (p_struct[i,0] == "COMM_DESC")
 					pRow[i] = pRow[i].ToString().Trim();
 				startpos =  startpos + endpos;
 			}
@@ -677,7 +677,7 @@ namespace Exports
 					if (myDisk!="" & myDisk.Length > 4)
 					{
 						myDisk = myDisk.Substring(0,5);
-						if (myDisk.ToString() == "CDEX_")
+						if (myDisk == "CDEX_")
 						{
 							myDrive = dr.Name;
 							string myMonth = fGetMonth(dr.VolumeLabel.Substring(8,2));

@@ -85,8 +85,6 @@ namespace Exports
                     }
 
 
-                    byte[] bDetl = new byte[324];
-
                     strDBFNewName = mycdrom.Driveletter + "EXP_DETL";
                     FileInfo fileDetl = new FileInfo(strDBFNewName + ".TXT");
 
@@ -104,9 +102,7 @@ namespace Exports
                     for (int j = 0; j < aOff.Count; j++)
                     {
 
-                        String sOffset = aOff[j].ToString();
-    
-                        fsDetl.Position = Convert.ToInt64(sOffset);
+                        fsDetl.Position = Convert.ToInt64(aOff[j]);
 
                         byte[] b1 = new byte[324];
                         for (int i = 0; i < b1.Length; i++)
@@ -270,8 +266,6 @@ namespace Exports
                 
                     }
 
-                    byte[] bDetl = new byte[324];
-
                     strDBFNewName = mycdrom.Driveletter + "EXP_DETL";
                     FileInfo fileDetl = new FileInfo(strDBFNewName + ".TXT");
 
@@ -287,9 +281,7 @@ namespace Exports
                     for (int j = 0; j < aOff.Count; j++)
                     {
 
-                        String sOffset = aOff[j].ToString();
-
-                        fsDetl.Position = Convert.ToInt64(sOffset);
+                        fsDetl.Position = Convert.ToInt64(aOff[j]);
 
                         byte[] b1 = new byte[324];
                         for (int i = 0; i < b1.Length; i++)
@@ -414,7 +406,6 @@ namespace Exports
             int nResult;
             int loc; int lc2;
             int intRecPos2;
-            byte[] bDetl = new byte[324];
             int intJumpFile;
             FileInfo file;
             FileStream fs2;
@@ -435,7 +426,6 @@ namespace Exports
                 // The COMMODITY tag key starts with a group digit, "1" or "2", then the commodity.
                 // Both group starts are located now, before the index is closed.
                 nResult = data.seek("1" + pComm.Substring(0, intComm));
-                bDetl = new byte[324];
 
                 loc = data.recNo();
                 // lc2 is 0 only when a group "2" entry exists. intRecPos2 is where the second pass
@@ -662,7 +652,6 @@ namespace Exports
             int loc;
             int lc2;
             int intRecPos2;
-            byte[] bDetl = new byte[324];
             int intJumpFile;
             FileInfo file;
             FileStream fs;
@@ -678,7 +667,6 @@ namespace Exports
                 tComm = new CodeBase.Tag4(data, commfield);
                 data.select(tComm);
                 nResult = data.seek(sKey1 + pCode);
-                bDetl = new byte[324];
 
                 loc = data.recNo();
                 lc2 = data.seek(sKey2 + pCode);

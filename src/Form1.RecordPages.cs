@@ -20,12 +20,8 @@ namespace Exports
             string VF4;
             string AF1;
             string AF2;
-            string AF3;
-            string AF4;
             string CNF1;
             string CNF2;
-            string CNF3;
-            string CNF4;
             int intIndex;
 
             string path = TempDirectory().Trim();
@@ -106,7 +102,7 @@ namespace Exports
             string VF1, VF2;
             string pfile = "";
             string VFC01 = "", VFC02 = "", VFC03 = "", VFC04 = "", VFC05 = "", VFC06 = "", VFC07 = "", VFC08 = "", VFC09 = "", VFC10 = "";
-            string CVF01 = "", CVF02 = "", CVF03 = "", CVF04 = "", CVF05 = "", CVF06 = "", CVF07 = "", CVF08 = "", CVF09 = "", CVF10 = "";
+            string CVF01 = "", CVF02 = "", CVF03 = "", CVF04 = "", CVF05 = "", CVF06 = "", CVF08 = "", CVF09 = "";
             string VF3, VF4, VF5, VF6, VF7, VF8, VF9, VF10, VF11, VF12, VF13, VF14, VFC11, VFC12, VFC13, VFC14;
             int intIndex;
             DataRow[] r1 = new DataRow[1];

@@ -617,7 +617,6 @@ namespace Exports
 		{
 	
 			System.Data.DataRow pRow = pTable.NewRow();
-			System.Data.DataRow ppRow = pTable.NewRow();
 			int startpos=0;
 			int endpos;
 			// The loop stores the line it already holds and then reads the next, so it stops with
@@ -627,7 +626,6 @@ namespace Exports
 			{
 				pRow = pTable.NewRow();
 				startpos = 0;
-				ppRow = pTable.NewRow();
 				for (int i=0;i < nofield;i++)
 				{
 					endpos = System.Convert.ToInt32(p_struct[i,1] );
@@ -643,8 +641,6 @@ namespace Exports
 			}
 			pRow = pTable.NewRow();
 			startpos = 0;
-			ppRow = pTable.NewRow();
-			// ppRow is created but never added.
 			for (int i=0;i < nofield;i++)
 			{
 				endpos = System.Convert.ToInt32(p_struct[i,1] );

@@ -386,7 +386,7 @@ lblSelectedFile.Text="Detail File      ";
             else {
                 string locater=comboArea.Text;
                 if (comboArea.Visible && locater.IndexOf("(") >0 ) {
-                    locater=comboArea.Items[comboArea.SelectedIndex].ToString(); ;
+                    locater=comboArea.Items[comboArea.SelectedIndex].ToString();
                     string locater1=locater;
                     locater1=locater1.Substring(locater.LastIndexOf("(") +1);
                     // The text between the parentheses is the area code. Four characters means a
@@ -575,7 +575,7 @@ lblSelectedFile.Text="Detail File      ";
                         }
                         run_row[field]=tmp_val.ToString();
                     } else {
-                        run_row[field] = dataGridView1.Rows[0].Cells[field].Value.ToString(); ;
+                        run_row[field] = dataGridView1.Rows[0].Cells[field].Value.ToString();
                     }
                 }
             } else

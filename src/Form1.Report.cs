@@ -73,8 +73,8 @@ namespace Exports
                     // Without this, foreign totals would include the domestic figures.
                     htmlFName = "Foreign Exports";
                     writer.WriteLine("<br>");
-                    domcardsMTD = 0; ;
-                    domquan1MTD = 0; ;
+                    domcardsMTD = 0;
+                    domquan1MTD = 0;
                     domquan2MTD = 0;
                     domval1MTD = 0;
                     domcardsYTD = 0;
@@ -87,8 +87,8 @@ namespace Exports
                     totaldom4 = 0;
                     totaldom1y = 0;
                     totaldom2y = 0;
-                    totaldom3y = 0; ;
-                    totaldom4y = 0; ;
+                    totaldom3y = 0;
+                    totaldom4y = 0;
                 }
 
                 if (Unit2.Trim() != "")
@@ -107,7 +107,7 @@ namespace Exports
                 // header line carries only Unit1.
                 if (unit2.Trim() != "")
                     unit2 = "   Unit2 - " + fgetUnit(unit2);
-                carda = (com6.Substring(0, 10));
+                carda = com6.Substring(0, 10);
                 // write-header
                 writer.WriteLine("<center>                         " + this.Text.Trim() + "<br>");
                 writer.WriteLine("                                 " + htmlFName + "<br></center>");
@@ -150,8 +150,8 @@ namespace Exports
                 {
 
                     fstr1 = i.ToString().Trim();
-                    domcardsMTD = 0; ;
-                    domquan1MTD = 0; ;
+                    domcardsMTD = 0;
+                    domquan1MTD = 0;
                     domquan2MTD = 0;
                     domval1MTD = 0;
                     domcardsYTD = 0;
@@ -322,7 +322,7 @@ namespace Exports
         /// characters, the commodity code on every detail row. Sums are Int64, as in the report
         /// above.
         /// </summary>
-        private void ffCallReportEX545(int maxDom_or_For)
+        private void fCallReportEX545WithUnits(int maxDom_or_For)
         {
 
             Int64 domcardsMTD = 0;
@@ -375,7 +375,7 @@ namespace Exports
                 com6 = combo10.Items[combo10.SelectedIndex].ToString();
                 // The first ten characters of the selected item. The item must have at least ten
                 // characters.
-                carda = (com6.Substring(0, 10));
+                carda = com6.Substring(0, 10);
                 // write-header
                 writer.WriteLine("<center>                         U.S. Exports Of Merchandise  <br>");
                 writer.WriteLine("                                 " + medium + "<br>");
@@ -406,8 +406,8 @@ namespace Exports
                 {
                     string mc = comboArea.Items[i].ToString().Trim();
 
-                    domcardsMTD = 0; ;
-                    domquan1MTD = 0; ;
+                    domcardsMTD = 0;
+                    domquan1MTD = 0;
                     domquan2MTD = 0;
                     domval1MTD = 0;
                     domcardsYTD = 0;

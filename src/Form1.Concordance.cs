@@ -153,7 +153,7 @@ namespace Exports
             // dropped before opening the connection, giving the bare directory path.
             mDBFFile = mycdrom.Driveletter + "REF\\";
             m_sqlConnection = DBBaseOpenConnection(mDBFFile.Substring(0, mDBFFile.Length - 1));
-            System.Data.OleDb.OleDbCommand myCommand1 = new System.Data.OleDb.OleDbCommand();
+            System.Data.OleDb.OleDbCommand myCommand1;
             comboConcord.Items.Clear();
             comboConcord.Text = "Select a category.";
             comboConcord.Items.Add("HS Code");
@@ -219,10 +219,9 @@ namespace Exports
             }
             myReader.Close();
 
-            System.Data.DataSet tDataset = new System.Data.DataSet();
             // Inner joins: a Concord row whose SITC, END_USE or NAICS code has no match in its
             // lookup table is dropped from the grid.
-            tDataset = GetDataSet("Select a.COMMODITY,a.DESCRIPTN,a.ABBREVIATN,a.QUANTITY_1,a.QUANTITY_2,a.SITC, b.SITCDESC,a.END_USE," +
+            System.Data.DataSet tDataset = GetDataSet("Select a.COMMODITY,a.DESCRIPTN,a.ABBREVIATN,a.QUANTITY_1,a.QUANTITY_2,a.SITC, b.SITCDESC,a.END_USE," +
                 "c.EUDESC,a.NAICS,d.NAICDESC,a.HITECH FROM Concord a, Sitc b, Enduse c, Naic d WHERE a.sitc=b.sitc " +
                 "AND a.end_use=c.enduse AND a.naics=d.naics", "Tablename0");
             conTable = tDataset.Tables[0];
@@ -417,7 +416,7 @@ namespace Exports
             ShowStatusIndicators("Loading Concordance records. Please stand by...          ");
 
             string tCode, tDesc, tSQLString;
-            System.Data.OleDb.OleDbCommand myCommand1 = new System.Data.OleDb.OleDbCommand();
+            System.Data.OleDb.OleDbCommand myCommand1;
             comboConcord.Items.Clear();
             comboConcord.Items.Add("HS Code");
             comboConcord.Items.Add("End-use");
@@ -478,8 +477,7 @@ namespace Exports
             }
             myReader.Close();
 
-            System.Data.DataSet tDataset = new System.Data.DataSet();
-            tDataset = GetDataSet("Select a.COMMODITY,a.DESCRIP_1,a.DESCRIP_2,a.QUANTITY_1,a.QUANTITY_2,a.SITC, b.SITCDESC," +
+            System.Data.DataSet tDataset = GetDataSet("Select a.COMMODITY,a.DESCRIP_1,a.DESCRIP_2,a.QUANTITY_1,a.QUANTITY_2,a.SITC, b.SITCDESC," +
                 "a.END_USE,c.ENDDESC,a.NAICS,d.NAICDESC,a.HITECH FROM Concord a, Sitc b, Enduse c, Naic d WHERE a.sitc=b.code " +
                 "AND a.end_use=c.code AND a.naics=d.code", "Tablename0");
             conTable = tDataset.Tables[0];

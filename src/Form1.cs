@@ -246,28 +246,24 @@ namespace Exports
 				// SetUpDataGridView run, because those use the *fld counts and struct names to
 				// build their columns. Each value is copied out of mfld and mtotlen straight after
 				// its fLoadArrays call, since the next call overwrites them.
-				myStreamReader = null;
 				myStreamReader = System.IO.File.OpenText(mfileref);
 				com_struct = fLoadArrays(myStreamReader);
 				comfld=mfld;
 				comtot=mtotlen;
 
 				mfileref = tempPath + "EXP_DETL.STR" ;
-				detl_struct =  new string [100,4];
 				myStreamReader = System.IO.File.OpenText(mfileref);
 				detl_struct = fLoadArrays(myStreamReader);
 				detlfld=mfld;
 				detltot=mtotlen;
 
 				mfileref = tempPath + "EXP_CTY.STR" ;
-				cty_struct =  new string [100,4]; 
 				myStreamReader = System.IO.File.OpenText(mfileref);
 				cty_struct = fLoadArrays(myStreamReader);
 				ctyfld=mfld;
 				ctytot=mtotlen;
 
 				mfileref = tempPath + "EXP_DIST.STR" ;
-				dist_struct =  new string [100,4]; 
 				myStreamReader = System.IO.File.OpenText(mfileref);
 				dist_struct = fLoadArrays(myStreamReader);
 				distfld=mfld;
@@ -311,8 +307,6 @@ namespace Exports
 				menuReport.Visible=true;
 				comboCommodity.Visible=true;
 				comboCommodity.Enabled=true;
-				
-				myStreamReader = null;
 
 				this.AccessibleDescription ="For menu file, click ALT + F.";
 				
@@ -381,14 +375,13 @@ namespace Exports
 
 
 			string mfieldname = mycdrom.Driveletter  + "HSDESC.TXT";
-			System.IO.StreamReader myStreamReader2 = null;	
-			myStreamReader2 = System.IO.File.OpenText(mfieldname);
+			System.IO.StreamReader myStreamReader2 = System.IO.File.OpenText(mfieldname);
 			string mCommodity;
 			string mline = myStreamReader2.ReadLine();
 			hsList.Add("All Commodities");
 			string mDesc;
 
-			System.Data.DataRow pRow2 = HSTable.NewRow();
+			System.Data.DataRow pRow2;
 			// The same read-ahead pattern as fLoadData, so the lines after the loop store the
 			// final line. Every line must be at least 106 characters long, because
 			// Substring(6,100) throws on anything shorter.
@@ -400,7 +393,7 @@ namespace Exports
 				// The code is padded and then cut to 12 characters, so the description in each
 				// combo entry starts at the same column. For example "010121" becomes "010121"
 				// followed by 6 spaces.
-				mCommodity  = mCommodity.TrimStart() + "                         ";
+				mCommodity  = mCommodity + "                         ";
 				mCommodity = mCommodity.Substring(0,12);
 				pRow2[0] = mCommodity;
 
@@ -414,7 +407,7 @@ namespace Exports
 			 pRow2 = HSTable.NewRow();
 
 			 mCommodity = mline.Substring(0,6).Trim();
-			mCommodity  = mCommodity.TrimStart() + "                         ";
+			mCommodity  = mCommodity + "                         ";
 			mCommodity = mCommodity.Substring(0,12);
 			pRow2[0] = mCommodity;
 			
@@ -616,7 +609,7 @@ namespace Exports
 		private DataTable fLoadData(DataTable pTable,System.IO.StreamReader pStreamReader,string pString,string[,] p_struct,int nofield) 
 		{
 	
-			System.Data.DataRow pRow = pTable.NewRow();
+			System.Data.DataRow pRow;
 			int startpos=0;
 			int endpos;
 			// The loop stores the line it already holds and then reads the next, so it stops with

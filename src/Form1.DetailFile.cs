@@ -413,7 +413,7 @@ namespace Exports
 
             byte[] b1;
             int intPos2;
-            int z2;
+            int intposidx;
 
             try
             {
@@ -475,16 +475,16 @@ namespace Exports
                                 intPos = intPos + intfldlen;
                             }
 
-                            z2 = arrCodeCountry.IndexOf(dr["CTY_CODE"].ToString());
-                            dr[detlfld] = arrDescCountry[z2];
+                            intposidx = arrCodeCountry.IndexOf(dr["CTY_CODE"].ToString());
+                            dr[detlfld] = arrDescCountry[intposidx];
 
-                            z2 = arrCodeDistrict.IndexOf(dr["DISTRICT"].ToString());
-                            dr[detlfld + 1] = arrDescDistrict[z2];
+                            intposidx = arrCodeDistrict.IndexOf(dr["DISTRICT"].ToString());
+                            dr[detlfld + 1] = arrDescDistrict[intposidx];
 
-                            z2 = combo10.FindString(dr["COMMODITY"].ToString());
-                            dr[detlfld + 2] = combo10.Items[z2].ToString().Substring(10);
-                            dr[detlfld + 3] = aUnit12[z2, 0].ToString();
-                            dr[detlfld + 4] = aUnit12[z2, 1].ToString();
+                            intposidx = combo10.FindString(dr["COMMODITY"].ToString());
+                            dr[detlfld + 2] = combo10.Items[intposidx].ToString().Substring(10);
+                            dr[detlfld + 3] = aUnit12[intposidx, 0].ToString();
+                            dr[detlfld + 4] = aUnit12[intposidx, 1].ToString();
 
                             dTable.Rows.Add(dr);
                             // Sleep(0) yields the rest of the time slice to other threads while

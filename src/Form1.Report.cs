@@ -608,13 +608,13 @@ namespace Exports
                     TotalRow--;
                 }
 
-                DataRow nTotalRow111 = dTable.NewRow();
+                DataRow nTotalRow = dTable.NewRow();
 
                 Int64 iTorT = 0;
                 // Column 0 is blank and column 1 carries the marker text that later calls search
                 // for. Summing starts at column 2.
-                nTotalRow111[0] = " ";
-                nTotalRow111[1] = "*** TOTAL *****";
+                nTotalRow[0] = " ";
+                nTotalRow[1] = "*** TOTAL *****";
 
                 for (int i = 2; i < detlfld; i++)
                 {
@@ -630,7 +630,7 @@ namespace Exports
                         }
                         // The sum is stored as formatted text. For example, 1234567 becomes
                         // "1,234,567". This is why such a row is excluded from later sums.
-                        nTotalRow111[i] = String.Format("{0:###,###,###,###,##0}", iTorT);
+                        nTotalRow[i] = String.Format("{0:###,###,###,###,##0}", iTorT);
 
                     }
                     else
@@ -638,9 +638,9 @@ namespace Exports
                         // The filtered column is the same on every visible row, so the first row's
                         // value labels the total.
                         if (dataGridView1.Columns[i].Name.ToString() == pstring)
-                            nTotalRow111[i] = dataGridView1.Rows[0].Cells[i].Value.ToString();
+                            nTotalRow[i] = dataGridView1.Rows[0].Cells[i].Value.ToString();
                         else
-                            nTotalRow111[i] = "";
+                            nTotalRow[i] = "";
                     }
                 }
                 // Sort *****Top
@@ -656,11 +656,11 @@ namespace Exports
                 {
                     for (int i = 0; i < detlfld; i++)
                         dataGridView1.Rows[TotalRow].Cells[i].Value
-                            = nTotalRow111[i].ToString();
+                            = nTotalRow[i].ToString();
 
                 }
                 else
-                    dTable.Rows.Add(nTotalRow111);
+                    dTable.Rows.Add(nTotalRow);
             }
         }
     }

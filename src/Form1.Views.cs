@@ -453,7 +453,7 @@ namespace Exports
                 aNo_List[i] = aNo_List[i] + "   " + dr[0]["COMM_DESC"].ToString();
             }        
             string comm4, commdesc, comm2, comm6;
-            System.Collections.ArrayList ss41 = new System.Collections.ArrayList();
+            System.Collections.ArrayList aHeadingCodes = new System.Collections.ArrayList();
             // The count is taken before the loop because heading rows are appended to the same
             // list; only the original commodity rows are expanded, and the added headings are
             // never expanded again.
@@ -463,32 +463,32 @@ namespace Exports
                 comm2 = aNo_List[i].ToString().Substring(0, 2);
                 comm4 = aNo_List[i].ToString().Substring(0, 4);
                 comm6 = aNo_List[i].ToString().Substring(0, 6);
-                // ss41 holds the trimmed heading codes already added, so each 2-, 4- or 6-digit
-                // heading appears once however many commodities share it.
-                if (ss41.IndexOf(comm2) == -1)
-                {System.Data.DataRow[] drls41 = HSTable.Select("COMMODITY='" + comm2 + "'");
+                // aHeadingCodes holds the trimmed heading codes already added, so each 2-, 4- or
+                // 6-digit heading appears once however many commodities share it.
+                if (aHeadingCodes.IndexOf(comm2) == -1)
+                {System.Data.DataRow[] drHeading = HSTable.Select("COMMODITY='" + comm2 + "'");
                     // The code is padded and cut to 12 characters, so "84" becomes "84" plus ten
                     // spaces and all heading lines have the same code width before the
                     // description.
                     comm2 = comm2 + "           ";
-                    commdesc = comm2.Substring(0, 12) + "   " + drls41[0]["DESCRIPTN"].ToString();
+                    commdesc = comm2.Substring(0, 12) + "   " + drHeading[0]["DESCRIPTN"].ToString();
                     aNo_List.Add(commdesc);
-                    ss41.Add(comm2.Trim());
+                    aHeadingCodes.Add(comm2.Trim());
                 }
-                if (ss41.IndexOf(comm4) == -1)
-                {System.Data.DataRow[] drls41 = HSTable.Select("COMMODITY='" + comm4 + "'");
+                if (aHeadingCodes.IndexOf(comm4) == -1)
+                {System.Data.DataRow[] drHeading = HSTable.Select("COMMODITY='" + comm4 + "'");
                     comm4 = comm4 + "           ";
-                    commdesc = comm4.Substring(0, 12) + "   " + drls41[0]["DESCRIPTN"].ToString();
+                    commdesc = comm4.Substring(0, 12) + "   " + drHeading[0]["DESCRIPTN"].ToString();
                     aNo_List.Add(commdesc);
-                    ss41.Add(comm4.Trim());
+                    aHeadingCodes.Add(comm4.Trim());
                 }
 
-                if (ss41.IndexOf(comm6) == -1)
-                {System.Data.DataRow[] drls41 = HSTable.Select("COMMODITY='" + comm6 + "'");
+                if (aHeadingCodes.IndexOf(comm6) == -1)
+                {System.Data.DataRow[] drHeading = HSTable.Select("COMMODITY='" + comm6 + "'");
                     comm6 = comm6 + "           ";
-                    commdesc = comm6.Substring(0, 12) + "   " + drls41[0]["DESCRIPTN"].ToString();
+                    commdesc = comm6.Substring(0, 12) + "   " + drHeading[0]["DESCRIPTN"].ToString();
                     aNo_List.Add(commdesc);
-                    ss41.Add(comm6.Trim());
+                    aHeadingCodes.Add(comm6.Trim());
                 }
             }
             return aNo_List;
